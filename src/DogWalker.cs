@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class DogWalker : Character {
+
+    public Dog dog;
+
+    /// <summary>
+    /// The lead is hidden and the dog released before the base death runs; dog must be assigned.
+    /// </summary>
+    public override void Die (DeathState deathType)
+    {
+        LineRenderer l = GetComponent<LineRenderer>();
+        if(l != null)
+        {
+            l.renderer.enabled = false;
+        }
+        dog.Unleash();
+        base.Die(deathType);
+    }
+}

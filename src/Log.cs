@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+
+public class Log : Floater
+{
+	public static Log Create(Slice slice, float speed, int length, Floater nextFloater)
+	{
+		GameObject logGO;
+		// Length is clamped to 1-3, and each length has its own prefab.
+		int L = Mathf.Max(Mathf.Min(length,3),1);
+
+		switch(L) {
+		case 1:
+			logGO = PrefabFactory.Instance.CreateLog(0);
+			break;
+		case 2:
+			logGO = PrefabFactory.Instance.CreateLog(1);
+			break;
+		default:
+			logGO = PrefabFactory.Instance.CreateLog(2);
+			break;
+		}
+		
+		Log log = logGO.GetComponent<Log>();
+
+		log.nextFloater = nextFloater;
+		log.speed = speed;
+		log.length = L;
+		log.downSpeed = 2f;
+		log.upSpeed = 1f;
+		// A random 0° or 180° turn adds visual variety.
+		log.transform.Rotate(0,UnityEngine.Random.Range(0,2)*180,0);
+
+		log.transform.position += Vector3.up*slice.SurfaceHeight();
+		log.transform.position += Vector3.forward*slice.Index();
+		log.SetFloatHeights(0.1f);
+
+		return log;
+	}
+}
