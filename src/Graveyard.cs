@@ -53,7 +53,7 @@ public class Graveyard : Slice
 		graveyard.transform.position += Vector3.forward*index;
 		graveyard.Color();
 		graveyard.SetTraversability(previousTraversability);
-		graveyard.makeFencing(FencingType.Entrance);
+		graveyard.makeFencing(FencingType.Entrance, false);
 		graveyard.makeExterior(false,true);
 
 		List<GameServiceManager.TopScore> scores = GameServiceManager.Instance.ScoresAtIndex(index);

@@ -371,7 +371,7 @@ public class Slice : MonoBehaviour {
   }
   
   protected void makeFencing(
-      FencingType fencingType, bool exterior,
+      FencingType fencingType, bool exterior = true,
       bool[] mask = null, bool left = true, bool right = true) {
     if (fencePrefabs.Length == 0) {
       return;

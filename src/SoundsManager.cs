@@ -16,7 +16,9 @@ public enum SoundType {
 	LOSE=12,
 	WIN=13,
 	COUNTDOWN=14,
-	HIT=15
+	HIT=15,
+	EXPLOSION=16,
+	COIN=17
 
 }
 

@@ -1,0 +1,12 @@
+/// <summary>
+/// What ended the player's run.
+/// </summary>
+public enum DeathState {
+	Drowned,
+	CarriedOff,
+	HitByCar,
+	Electrocuted,
+	Burned,
+	Exploded,
+	Eaten
+}

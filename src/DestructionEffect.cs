@@ -1,0 +1,6 @@
+public enum DestructionEffect {
+	None,
+	Fire,
+	Electricity,
+	Laser
+}

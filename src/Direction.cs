@@ -1,0 +1,6 @@
+public enum Direction {
+	None,
+	Back,
+	Right,
+	Left
+}

@@ -1,0 +1,5 @@
+public enum FencingType {
+	Entrance,
+	Exit,
+	Interior
+}

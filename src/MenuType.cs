@@ -1,0 +1,10 @@
+public enum MenuType {
+	START,
+	CHARACTERS,
+	WEAPONS,
+	LOOTBOX,
+	COINS,
+	DEATH,
+	SETTINGS,
+	CONTROLS
+}

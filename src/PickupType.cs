@@ -1,0 +1,8 @@
+public enum PickupType {
+	Coin,
+	Weapon,
+	CrossbowAmmo,
+	Speed,
+	Shield,
+	Magnet
+}

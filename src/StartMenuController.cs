@@ -1,0 +1,49 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// The title menu. Run shows the Play button and slides the other items in; RunWithIntro first plays
+/// the title intro and then brings the sound back, unless it is off; Dismiss hides the menu and
+/// slides the gameplay controls in.
+/// </summary>
+public class StartMenuController : MonoBehaviour {
+	public GameObject playButton;
+	public SlideInGUIItem[] menuItems;
+	public SlideInGUIItem[] gameplayItems;
+	public GameObject intro;
+	public float introTime = 1.5f;
+
+	public void Run() {
+		playButton.SetActive(true);
+		foreach (SlideInGUIItem item in menuItems) {
+			item.SlideIn();
+		}
+	}
+
+	public void RunWithIntro() {
+		StartCoroutine(playIntro());
+	}
+
+	private IEnumerator playIntro() {
+		intro.SetActive(true);
+		yield return new WaitForSeconds(introTime);
+		intro.SetActive(false);
+		if (GameData.soundOff == 0) {
+			AudioListener.volume = 1;
+		}
+		// A run started during the intro keeps the menu away.
+		if (GameData.gameState == GameState.MENUS) {
+			Run();
+		}
+	}
+
+	public void Dismiss() {
+		playButton.SetActive(false);
+		foreach (SlideInGUIItem item in menuItems) {
+			item.SlideOut();
+		}
+		foreach (SlideInGUIItem item in gameplayItems) {
+			item.SlideIn();
+		}
+	}
+}

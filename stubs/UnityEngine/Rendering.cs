@@ -1,0 +1,216 @@
+// Stand-in for Unity's rendering and effect components: nothing is drawn; each keeps the state the
+// game sets and reads back (enabled flags, colours, materials, line points, texts, particle and
+// animation playing).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public class Texture : Object {
+	}
+
+	public class Texture2D : Texture {
+	}
+
+	public sealed class RenderTexture : Texture {
+		public int width { get; private set; }
+		public int height { get; private set; }
+
+		public RenderTexture(int width, int height, int depth) {
+			this.width = width;
+			this.height = height;
+		}
+	}
+
+	public sealed class Sprite : Object {
+	}
+
+	public class Material : Object {
+		public Color color { get; set; }
+		public Texture mainTexture { get; set; }
+		public Vector2 mainTextureScale { get; set; }
+
+		public Material() {
+			color = Color.white;
+			mainTextureScale = new Vector2(1f, 1f);
+		}
+
+		public Material(Material source) {
+			name = source.name;
+			color = source.color;
+			mainTexture = source.mainTexture;
+			mainTextureScale = source.mainTextureScale;
+		}
+	}
+
+	public class Renderer : Component {
+		bool enabledField = true;
+		Material sharedMaterialField;
+		[NonSerialized] Material ownMaterial;
+
+		public bool enabled {
+			get { return enabledField; }
+			set { enabledField = value; }
+		}
+
+		/// <summary>
+		/// This renderer's own copy of its material, made on first use, so changing it leaves the
+		/// shared one alone.
+		/// </summary>
+		public Material material {
+			get {
+				if (ownMaterial == null) {
+					ownMaterial = sharedMaterialField != null ? new Material(sharedMaterialField) : new Material();
+					sharedMaterialField = ownMaterial;
+				}
+				return ownMaterial;
+			}
+			set {
+				sharedMaterialField = value;
+				ownMaterial = null;
+			}
+		}
+	}
+
+	public sealed class LineRenderer : Renderer {
+		Vector3[] positions = new Vector3[2];
+		Color startColor = Color.white;
+		Color endColor = Color.white;
+
+		public void SetVertexCount(int count) {
+			Array.Resize(ref positions, count);
+		}
+
+		public void SetPosition(int index, Vector3 position) {
+			if (index < 0 || index >= positions.Length) {
+				Debug.Log("LineRenderer.SetPosition index out of bounds: " + index);
+				return;
+			}
+			positions[index] = position;
+		}
+
+		public void SetColors(Color start, Color end) {
+			startColor = start;
+			endColor = end;
+		}
+	}
+
+	public sealed class TrailRenderer : Renderer {
+	}
+
+	public sealed class TextMesh : Component {
+		public string text { get; set; }
+	}
+
+	public sealed class Camera : Behaviour {
+		float orthographicSizeField = 5f;
+		float aspectField = 1f;
+
+		public float orthographicSize {
+			get { return orthographicSizeField; }
+			set { orthographicSizeField = value; }
+		}
+
+		public float aspect {
+			get { return aspectField; }
+			set { aspectField = value; }
+		}
+
+		public RenderTexture targetTexture { get; set; }
+
+		/// <summary>Draws nothing; counts the pictures taken.</summary>
+		public void Render() {
+			renderCount++;
+		}
+
+		int renderCount;
+	}
+
+	public enum LightShadows {
+		None,
+		Hard,
+		Soft
+	}
+
+	public sealed class Light : Behaviour {
+		LightShadows shadowsField = LightShadows.Soft;
+
+		public LightShadows shadows {
+			get { return shadowsField; }
+			set { shadowsField = value; }
+		}
+	}
+
+	public sealed class ParticleSystem : Component {
+		bool playing;
+
+		public bool isPlaying { get { return playing; } }
+
+		public void Play() {
+			playing = true;
+		}
+
+		public void Play(bool withChildren) {
+			playing = true;
+			if (withChildren) {
+				foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) {
+					p.playing = true;
+				}
+			}
+		}
+
+		public void Stop() {
+			playing = false;
+		}
+
+		/// <summary>With restart, the system starts over, stopped.</summary>
+		public void Simulate(float t, bool withChildren, bool restart) {
+			if (restart) {
+				playing = false;
+			}
+		}
+	}
+
+	public enum WrapMode {
+		Default,
+		Once,
+		Loop
+	}
+
+	public sealed class AnimationClip : Object {
+	}
+
+	public sealed class AnimationState {
+		public string name { get; internal set; }
+		public WrapMode wrapMode { get; set; }
+	}
+
+	public sealed class Animation : Behaviour {
+		List<AnimationState> states = new List<AnimationState>();
+		bool playing;
+
+		public bool isPlaying { get { return playing; } }
+
+		public AnimationState this[string name] {
+			get { return states.Find(s => s.name == name); }
+		}
+
+		public void AddClip(AnimationClip clip, string newName) {
+			AnimationState state = new AnimationState();
+			state.name = newName;
+			state.wrapMode = WrapMode.Loop;
+			states.Add(state);
+		}
+
+		public void Play() {
+			playing = states.Count > 0;
+		}
+
+		public void Stop() {
+			playing = false;
+		}
+	}
+
+	public interface ICanvasRaycastFilter {
+		bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
+	}
+}
