@@ -187,7 +187,8 @@ public static class PlayPrefabs {
 	private static GameObject tutorial(GameObject[] fences, GameObject[] walls, ProbabilisticPrefab[] inner, ProbabilisticPrefab[] outer) {
 		GameObject o = slice<Tutorial>("Tutorial", fences, inner, outer);
 		Tutorial t = o.GetComponent<Tutorial>();
-		t.specialPrefabs = new Object[] { walls[1], walls[2], walls[0], obstacle("Crate", Piercing.Wood) };
+		// The low wall and the crates beside the tutorial's zombies let shots pass.
+		t.specialPrefabs = new Object[] { walls[1], walls[2], obstacle("LowWall", Piercing.None), obstacle("Crates", Piercing.None) };
 		TutorialTriggerType[] types = {
 			TutorialTriggerType.Hop, TutorialTriggerType.TurnRight, TutorialTriggerType.TurnLeft,
 			TutorialTriggerType.ShootLeft, TutorialTriggerType.ShootUp, TutorialTriggerType.Clear
