@@ -253,8 +253,8 @@ public static class PlayMenus {
 		c.adsManager = ads;
 		c.scoreText = text("ScoreText", menu.transform, new Vector2(540f, 1500f));
 		c.topScoreText = text("TopScoreText", menu.transform, new Vector2(540f, 1350f));
-		string[] names = { "ReplayButton", "ShareButton", "SocialVideoButton", "CharactersButton", "WeaponsButton", "LootBoxButton", "CoinsButton", "SettingsButton" };
-		UnityAction[] actions = { c.Replay, gc.ShareLatestScreenshot, gc.ShowSocialVideoUI, gc.OpenCharacterMenu, gc.OpenWeaponsMenu, gc.OpenLootBoxMenu, gc.OpenCoinsMenu, gc.OpenSettingsMenu };
+		string[] names = { "ReplayButton", "ShareButton", "SocialVideoButton", "CharactersButton", "WeaponsButton", "LootBoxButton", "CoinsButton" };
+		UnityAction[] actions = { c.Replay, gc.ShareLatestScreenshot, gc.ShowSocialVideoUI, gc.OpenCharacterMenu, gc.OpenWeaponsMenu, gc.OpenLootBoxMenu, gc.OpenCoinsMenu };
 		MenuSelectionItem[] items = new MenuSelectionItem[names.Length];
 		for (int i = 0; i < names.Length; i++) {
 			items[i] = padButton(names[i], menu.transform, new Vector2(180f + 360f * (i % 3), 1000f - 200f * (i / 3)), actions[i]);
@@ -263,13 +263,17 @@ public static class PlayMenus {
 		return c;
 	}
 
+	/// <summary>
+	/// Opened from the title menu; its back button returns there (GameController returns to no
+	/// settings or controls menu), and the controls menu's done button returns here.
+	/// </summary>
 	private static SettingsMenuController settingsMenu(GameController gc) {
 		GameObject menu = panel("SettingsMenu");
 		SettingsMenuController c = menu.AddComponent<SettingsMenuController>();
 		c.soundText = text("SoundText", menu.transform, new Vector2(540f, 1500f));
 		c.qualityText = text("QualityText", menu.transform, new Vector2(540f, 1400f));
 		string[] names = { "SoundButton", "QualityButton", "SignInButton", "SignOutButton", "LeaderboardButton", "AchievementsButton", "ControlsButton", "SettingsBackButton" };
-		UnityAction[] actions = { c.ToggleSound, c.ToggleQuality, c.SignIn, c.SignOut, c.ShowLeaderboard, c.ShowAchievements, gc.OpenControlsMenu, gc.OpenLastMenu };
+		UnityAction[] actions = { c.ToggleSound, c.ToggleQuality, c.SignIn, c.SignOut, c.ShowLeaderboard, c.ShowAchievements, gc.OpenControlsMenu, () => gc.OpenPlayMenu(false) };
 		MenuSelectionItem[] items = new MenuSelectionItem[names.Length];
 		for (int i = 0; i < names.Length; i++) {
 			items[i] = padButton(names[i], menu.transform, new Vector2(360f + 360f * (i % 2), 1200f - 150f * (i / 2)), actions[i]);

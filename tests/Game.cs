@@ -53,6 +53,15 @@ static class Game {
 	}
 
 	/// <summary>
+	/// Advances the map as far as the player reaching row progress would.
+	/// </summary>
+	public static void AdvanceMap(int progress) {
+		for (int p = 1; p <= progress; p++) {
+			MapGenerator.Instance.UpdateProgress(p);
+		}
+	}
+
+	/// <summary>
 	/// Moves the player to cell (x, z), as a log carries it.
 	/// </summary>
 	public static void Teleport(float x, int z) {

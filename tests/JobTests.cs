@@ -3,6 +3,7 @@ using InControl;
 using UnityEngine;
 using UnityEngine.Cloud.Analytics;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// One short test a job of the game (shared/JOBS.md), each through the Play scene as play builds it.
@@ -32,7 +33,7 @@ public class JobTests {
 	[Fact]
 	public void WorldRecyclesTheOldestRowAsThePlayerAdvances() {
 		PlaySession s = Game.Start(tutorial: true);
-		s.Wait(1f);
+		s.Wait(1.1f);
 		Slice oldest = MapGenerator.Instance.SliceAtIndex(0);
 		for (int i = 0; i < 3; i++) {
 			s.Tap();
@@ -49,7 +50,7 @@ public class JobTests {
 	public void HopsFollowTapsSwipesAndThePadAndTheScoreIsTheFurthestRow() {
 		string prefs = Game.TempFile();
 		PlaySession s = Game.Start(prefs: prefs);
-		s.Wait(1f);
+		s.Wait(1.1f);
 		Game.Clear(0, 1);
 		Game.Row(1).SetWalkability(5, false);
 		s.Tap();
@@ -76,7 +77,7 @@ public class JobTests {
 	[Fact]
 	public void ZombiesWakeHopToThePlayerAndKillIt() {
 		PlaySession s = Game.Start();
-		s.Wait(1f);
+		s.Wait(1.1f);
 		Game.Clear(0, 1, 2);
 		Zombie zombie = Game.ZombieAt(5, 2);
 		s.Wait(2f);
@@ -92,7 +93,7 @@ public class JobTests {
 	[Fact]
 	public void LogsCarryThePlayerAndWaterDrownsIt() {
 		PlaySession s = Game.Start(seed: 2);
-		s.Wait(1f);
+		s.Wait(1.1f);
 		s.Click("PlayButton");
 		Water water = Game.AdvanceTo<Water>();
 		int z = water.Index();
@@ -126,7 +127,7 @@ public class JobTests {
 	[InlineData(WeaponType.Crossbow)]
 	public void EachWeaponKillsAZombieInLineAndIsThrownAwayWhenSpent(WeaponType type) {
 		PlaySession s = Game.Start();
-		s.Wait(1f);
+		s.Wait(1.1f);
 		Game.Clear(0, 1, 2, 3, 4, 5, 6, 7);
 		s.Wait(0.1f);
 		Zombie zombie = Game.ZombieAt(5, type == WeaponType.Chainsaw ? 1 : 4);
@@ -150,6 +151,178 @@ public class JobTests {
 		if (type != WeaponType.Crossbow) {
 			Assert.True(GameData.GetKills(type) >= 1);
 		}
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void CoinsCountAndTheMagnetPullsThemOnItsTimer() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		Game.Clear(0, 1, 2, 3);
+		s.Click("PlayButton");
+		Game.GivePickup(PrefabFactory.Instance.CreatePickup((int)PickupType.Coin));
+		s.Wait(0.1f);
+		Assert.Equal(1, GameData.GetNumCoins());
+		Game.GivePickup(PrefabFactory.Instance.CreatePickup((int)PickupType.Magnet));
+		GameObject coin = PrefabFactory.Instance.CreatePickup((int)PickupType.Coin);
+		coin.transform.position = Game.Player.GroundPosition() + new Vector3(0f, 0f, 3f);
+		s.Wait(0.1f);
+		Assert.NotNull(Game.Active("MagnetMeter"));
+		s.Wait(2f);
+		Assert.True(coin == null);
+		Assert.Equal(2, GameData.GetNumCoins());
+		s.Wait(8f);
+		Assert.Null(Game.Active("MagnetMeter"));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void DeathOpensTheDeathMenuAndReplayKeepsTopScoreAndCoins() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		Game.Clear(0, 1, 2);
+		s.Tap();
+		s.Wait(0.5f);
+		GameData.AddCoins(5);
+		Game.ZombieAt(4, 1);
+		s.Wait(4f);
+		Assert.Equal(MenuType.DEATH, GameController.curMenuType);
+		Assert.Equal("1", ((UnityEngine.UI.Text)Game.Active("ScoreText").GetComponent<UnityEngine.UI.Text>()).text);
+		Assert.Equal("1", Game.Active("TopScoreText").GetComponent<UnityEngine.UI.Text>().text);
+		s.Click("ReplayButton");
+		s.Wait(1.1f);
+		Assert.False(Game.Player.IsDead());
+		Assert.Equal(0, GameData.GetScore());
+		Assert.Equal(MenuType.START, GameController.curMenuType);
+		Assert.Equal(1, GameData.GetTopScore());
+		Assert.Equal(5, GameData.GetNumCoins());
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void MenusOpenFromTheirButtonsAndStepBack() {
+		PlaySession s = Game.Start();
+		s.Wait(2.7f);
+		string[][] menus = {
+			new[] { "CharactersButton", "CharacterMenu", "CharacterBackButton" },
+			new[] { "WeaponsButton", "WeaponMenu", "WeaponsBackButton" },
+			new[] { "LootBoxButton", "LootBoxMenu", "LootBoxBackButton" },
+			new[] { "CoinsButton", "CoinsMenu", "CoinsBackButton" },
+			new[] { "SettingsButton", "SettingsMenu", "SettingsBackButton" }
+		};
+		foreach (string[] m in menus) {
+			Assert.True(s.Click(m[0]), m[0]);
+			Assert.NotNull(Game.Active(m[1]));
+			Assert.Null(Game.Active("PlayButton"));
+			Assert.True(s.Click(m[2]), m[2]);
+			Assert.Null(Game.Active(m[1]));
+			Assert.NotNull(Game.Active("PlayButton"));
+		}
+		s.Click("CharactersButton");
+		s.Key(KeyCode.Escape);
+		Assert.Equal(MenuType.START, GameController.curMenuType);
+		s.Click("SettingsButton");
+		s.Click("ControlsButton");
+		Assert.NotNull(Game.Active("ControlsEditor"));
+		s.Click("ControlsDoneButton");
+		Assert.NotNull(Game.Active("SettingsMenu"));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void TheFirstTutorialTriggerShowsItsHint() {
+		PlaySession s = Game.Start(tutorial: true);
+		s.Wait(1.1f);
+		Assert.Null(Game.Active("TurnRightHint"));
+		for (int i = 0; i < 3; i++) {
+			s.Tap();
+			s.Wait(0.3f);
+		}
+		Assert.NotNull(Game.Active("TurnRightHint"));
+		s.Wait(4f);
+		Assert.Null(Game.Active("TurnRightHint"));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void SignedInOtherPlayersStandAsTaggedScoreZombiesOnTheirRows() {
+		string scores = Game.TempFile("60 Alice", "75 Bob Smith", "20 Carol");
+		PlaySession s = Game.Start(scores: scores);
+		s.Wait(2.7f);
+		s.Click("SettingsButton");
+		s.Click("SignInButton");
+		s.Wait(0.1f);
+		Assert.True(GameServiceManager.Instance.IsConnected());
+		Assert.NotNull(Game.Active("SignOutButton"));
+		s.Click("LeaderboardButton");
+		Game.AdvanceMap(80);
+		Dictionary<string, int> tags = new Dictionary<string, int>();
+		foreach (ZombieScoreTag tag in Object.FindObjectsOfType<ZombieScoreTag>()) {
+			tags[tag.nameTextMesh.text] = (int)tag.transform.position.z;
+		}
+		Assert.Equal(60, tags["Alice"]);
+		Assert.Equal(75, tags["Bob Smith"]);
+		Assert.False(tags.ContainsKey("Carol"));
+		System.IO.File.Delete(scores);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ARewardedVideoPaysCoinsOnceUntilItsTimeComesAgain() {
+		PlaySession s = Game.Start();
+		s.Wait(2.7f);
+		s.Click("CoinsButton");
+		Assert.True(s.Click("VideoButton"));
+		Assert.Equal(50, GameData.GetNumCoins());
+		Assert.Null(Game.Active("VideoButton"));
+		s.Wait(2.5f);
+		Assert.Equal("50", Game.Active("CoinText").GetComponent<UnityEngine.UI.Text>().text);
+		s.Click("CoinsBackButton");
+		s.Click("CoinsButton");
+		Assert.Null(Game.Active("VideoButton"));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void RecordingFollowsPauseAndTheDeathScreenShares() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		Game.Clear(0, 1);
+		s.Tap();
+		s.Wait(0.1f);
+		Assert.True(Everyplay.IsRecording());
+		s.Click("PauseButton");
+		Assert.Equal(GameState.PAUSED, GameData.gameState);
+		Assert.True(Everyplay.IsPaused());
+		s.Click("UnpauseButton");
+		s.Wait(2f);
+		Assert.Equal(GameState.PAUSED, GameData.gameState);
+		s.Wait(1.1f);
+		Assert.Equal(GameState.PLAYING, GameData.gameState);
+		Assert.False(Everyplay.IsPaused());
+		Object.FindObjectOfType<GameController>().PlayerHasDied();
+		s.Click("ShareButton");
+		Assert.Equal(1, AndroidSocialGate.ShareCount);
+		s.Click("SocialVideoButton");
+		Assert.Equal("/feed/game", Everyplay.LastShownPath);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void LowQualityAndSoundOffTakeEffect() {
+		PlaySession s = Game.Start();
+		s.Wait(2.7f);
+		Assert.Equal(1f, AudioListener.volume);
+		s.Click("SettingsButton");
+		s.Click("SoundButton");
+		s.Click("QualityButton");
+		Assert.Equal(0f, AudioListener.volume);
+		Application.LoadLevel("Play");
+		s.Wait(2.7f);
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.Null(Game.Active("Fog"));
+		Assert.NotNull(Game.Active("FlatBackdrop"));
+		Assert.Equal(LightShadows.None, Game.Active("Sun").GetComponent<Light>().shadows);
 		Game.NoErrors();
 	}
 }
