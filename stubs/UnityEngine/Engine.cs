@@ -625,9 +625,10 @@ namespace UnityEngine {
 				Array dst = Array.CreateInstance(et, src.Length);
 				for (int i = 0; i < src.Length; i++) {
 					object v;
-					if (CopyValue(src.GetValue(i), et, map, out v)) {
-						dst.SetValue(v, i);
+					if (!CopyValue(src.GetValue(i), et, map, out v)) {
+						return false;
 					}
+					dst.SetValue(v, i);
 				}
 				result = dst;
 				return true;
@@ -638,7 +639,10 @@ namespace UnityEngine {
 				IList dst = (IList)Activator.CreateInstance(type);
 				foreach (object e in src) {
 					object v;
-					dst.Add(CopyValue(e, et, map, out v) ? v : null);
+					if (!CopyValue(e, et, map, out v)) {
+						return false;
+					}
+					dst.Add(v);
 				}
 				result = dst;
 				return true;

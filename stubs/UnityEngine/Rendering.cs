@@ -179,6 +179,7 @@ namespace UnityEngine {
 	public sealed class AnimationClip : Object {
 	}
 
+	[Serializable]
 	public sealed class AnimationState {
 		public string name { get; internal set; }
 		public WrapMode wrapMode { get; set; }

@@ -1,0 +1,106 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The player's deaths, power-ups and pause.
+/// </summary>
+public class PlayerTests {
+	static void WaitForDeathMenu(PlaySession s) {
+		for (int i = 0; i < 900 && GameController.curMenuType != MenuType.DEATH; i++) {
+			s.Wait(1f / 60f);
+		}
+		Assert.True(Game.Player.IsDead());
+		Assert.Equal(MenuType.DEATH, GameController.curMenuType);
+		Assert.NotNull(Game.Active("DeathMenu"));
+	}
+
+	[Fact]
+	public void ACarOnTheRoadKillsThePlayer() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		s.Click("PlayButton");
+		Road road = Game.AdvanceTo<Road>();
+		Game.Clear(road.Index());
+		Game.Teleport(5f, road.Index());
+		WaitForDeathMenu(s);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void HoppingIntoWaterWithNoLogDrowns() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		s.Click("PlayButton");
+		Water water = Game.AdvanceTo<Water>();
+		Game.Clear(water.Index() - 1);
+		Game.Teleport(5f, water.Index() - 1);
+		s.Wait(0.1f);
+		while (water.FloaterAt(5f) != null || water.FloaterAt(4f) != null || water.FloaterAt(6f) != null) {
+			s.Wait(1f / 60f);
+		}
+		s.Tap();
+		s.Wait(0.3f);
+		Assert.True(Game.Player.ShouldDrown());
+		WaitForDeathMenu(s);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void AShieldSendsAZombieAwayAndEndsOnItsTimer() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		Game.Clear(0, 1, 2);
+		s.Click("PlayButton");
+		Game.GivePickup(PrefabFactory.Instance.CreatePickup((int)PickupType.Shield));
+		Zombie zombie = Game.ZombieAt(5, 1);
+		s.Wait(3f);
+		Assert.False(Game.Player.IsDead());
+		Assert.NotNull(Game.Active("ShieldMeter"));
+		float fill = Game.Active("ShieldMeter").GetComponent<PowerupGUIItem>().meterFill.fillAmount;
+		Assert.InRange(fill, 0.5f, 0.7f);
+		s.Wait(6f);
+		Assert.Null(Game.Active("ShieldMeter"));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ASpeedPickupMakesHopsFaster() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		Game.Clear(0, 1, 2);
+		s.Tap();
+		s.Wait(1f / 60f);
+		float slow = Game.Player.GroundPosition().z;
+		s.Wait(0.5f);
+		Game.GivePickup(PrefabFactory.Instance.CreatePickup((int)PickupType.Speed));
+		s.Wait(0.1f);
+		s.Tap();
+		s.Wait(1f / 60f);
+		Assert.Equal((slow) * 1.5f, Game.Player.GroundPosition().z - 1f, 3);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void PauseStopsTheWorldUntilTheCountdownResumesIt() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		s.Click("PlayButton");
+		Water water = Game.AdvanceTo<Water>();
+		s.Wait(0.5f);
+		Floater log = Object.FindObjectOfType<Floater>();
+		s.Click("PauseButton");
+		Vector3 at = log.transform.position;
+		s.Wait(2f);
+		Assert.Equal(at, log.transform.position);
+		Assert.NotNull(Game.Active("UnpauseButton"));
+		s.Click("UnpauseButton");
+		Assert.Equal("3", Game.Active("CountDownText").GetComponent<UnityEngine.UI.Text>().text);
+		s.Wait(2.9f);
+		Assert.Equal(GameState.PAUSED, GameData.gameState);
+		s.Wait(0.2f);
+		Assert.Equal(GameState.PLAYING, GameData.gameState);
+		Assert.NotEqual(at, log.transform.position);
+		Assert.Null(Game.Active("CountDown"));
+		Game.NoErrors();
+	}
+}

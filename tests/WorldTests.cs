@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The generated world and its hazards.
+/// </summary>
+public class WorldTests {
+	/// <summary>
+	/// Whether a player could walk on from the previous row's reachable cells into this row: along
+	/// walkable runs, and across water on any log.
+	/// </summary>
+	static bool[] Reach(bool[] previous, Slice row) {
+		bool[] reach = new bool[10];
+		bool any = false;
+		foreach (bool b in previous) {
+			any |= b;
+		}
+		for (int x = 0; x < 10; x++) {
+			reach[x] = row is Water ? any : previous[x] && row.WalkableAt(x);
+		}
+		for (int pass = 0; pass < 10; pass++) {
+			for (int x = 0; x < 10; x++) {
+				reach[x] |= row.WalkableAt(x) && ((x > 0 && reach[x - 1]) || (x < 9 && reach[x + 1]));
+			}
+		}
+		return reach;
+	}
+
+	[Fact]
+	public void EveryZoneIsBuiltWithTwentyConsecutivePassableRows() {
+		HashSet<string> kinds = new HashSet<string>();
+		for (int seed = 1; seed <= 4; seed++) {
+			PlaySession s = Game.Start(seed: seed, tutorial: seed == 1);
+			s.Wait(0.1f);
+			bool[] reach = Reach(new bool[] { true, true, true, true, true, true, true, true, true, true }, Game.Row(0));
+			int last = 0;
+			for (int p = 1; p < 400; p++) {
+				MapGenerator.Instance.UpdateProgress(p);
+				for (int i = 0; i < 20; i++) {
+					Assert.Equal(MapGenerator.Instance.SliceAtIndex(0).Index() + i, MapGenerator.Instance.SliceAtIndex(i).Index());
+				}
+				for (Slice row = Game.Row(last + 1); row != null; row = Game.Row(last + 1)) {
+					reach = Reach(reach, row);
+					Assert.Contains(true, reach);
+					kinds.Add(row.name.Replace("(Clone)", ""));
+					kinds.Add(row.GetType().Name);
+					last++;
+				}
+			}
+			Game.NoErrors();
+		}
+		string[] expected = {
+			"Tutorial", "Clearing", "Woods", "Camp", "Water", "GrassPoles", "TownEntrance", "Town", "StreetLights",
+			"Hydrant", "Park", "ParkSwings", "ParkBuffer", "GasStation", "TownBlank", "TownPoles", "Road",
+			"Graveyard", "GraveyardFence", "Prison", "Tesla", "TeslaBlank"
+		};
+		foreach (string kind in expected) {
+			Assert.Contains(kind + "Slice", kinds);
+		}
+		foreach (string type in new[] { "Road", "Prison", "Clearing", "Tesla", "Town", "Park", "Graveyard", "Water", "Woods", "Poles" }) {
+			Assert.Contains(type, kinds);
+		}
+	}
+
+	[Fact]
+	public void CarsCrossRoadsKillingZombiesAndAreGoneOffTheStrip() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		Road road = Game.AdvanceTo<Road>();
+		s.Wait(0.1f);
+		int x = 0;
+		while (!road.WalkableAt(x) || road.EnemyAt(x) != null) {
+			x++;
+		}
+		Zombie zombie = Zombie.Create(road, x);
+		Car car = null;
+		for (int i = 0; i < 900 && zombie != null; i++) {
+			s.Wait(1f / 60f);
+			car = car ?? road.GetComponentInChildren<Car>();
+		}
+		Assert.True(zombie == null);
+		Assert.NotNull(car);
+		s.Wait(10f);
+		Assert.True(car == null);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ATeslaArcGlowsThenItsGroundShockKillsAZombieStandingThere() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		TeslaCoil coil = TeslaCoil.Create(4f, 3f, 5f, 1);
+		coil.transform.position = new Vector3(4.5f, 0.5f, 5f);
+		GlowEffect glow = null;
+		for (int i = 0; i < 600 && glow == null; i++) {
+			s.Wait(1f / 60f);
+			glow = Object.FindObjectOfType<GlowEffect>();
+		}
+		Vector3 target = glow.transform.position;
+		Zombie zombie = Zombie.Create(Game.Row((int)target.z), (int)target.x);
+		s.Wait(0.5f);
+		Assert.False(zombie == null);
+		Assert.Null(Object.FindObjectOfType<GroundShockEffect>());
+		s.Wait(0.6f);
+		Assert.True(zombie == null);
+		Assert.NotNull(Object.FindObjectOfType<ZombieShockEffect>());
+		Game.NoErrors();
+	}
+}
