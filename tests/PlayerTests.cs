@@ -18,7 +18,6 @@ public class PlayerTests {
 	public void ACarOnTheRoadKillsThePlayer() {
 		PlaySession s = Game.Start();
 		s.Wait(1.1f);
-		s.Click("PlayButton");
 		Road road = Game.AdvanceTo<Road>();
 		Game.Clear(road.Index());
 		Game.Teleport(5f, road.Index());
@@ -30,7 +29,6 @@ public class PlayerTests {
 	public void HoppingIntoWaterWithNoLogDrowns() {
 		PlaySession s = Game.Start();
 		s.Wait(1.1f);
-		s.Click("PlayButton");
 		Water water = Game.AdvanceTo<Water>();
 		Game.Clear(water.Index() - 1);
 		Game.Teleport(5f, water.Index() - 1);

@@ -19,7 +19,6 @@ namespace UnityEngine {
 		/// <summary>While a scene is being built, Awake and OnEnable wait for the whole scene.</summary>
 		static bool loadingScene;
 		static List<GameObject> loadedObjects;
-		internal static bool inFrame;
 		static string pendingLevel;
 		internal static int errorCount;
 
@@ -165,7 +164,7 @@ namespace UnityEngine {
 				return;
 			}
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			CollectScripts(go, list);
+			CollectScripts(go, list, true);
 			foreach (MonoBehaviour mb in list) {
 				if (isActive) {
 					Awaken(mb);
@@ -176,8 +175,11 @@ namespace UnityEngine {
 			}
 		}
 
-		static void CollectScripts(GameObject go, List<MonoBehaviour> list) {
-			if (!go.activeSelfField) {
+		/// <summary>
+		/// The scripts of go and of its children below it that are active themselves.
+		/// </summary>
+		static void CollectScripts(GameObject go, List<MonoBehaviour> list, bool root) {
+			if (!root && !go.activeSelfField) {
 				return;
 			}
 			foreach (Component c in go.components) {
@@ -187,7 +189,7 @@ namespace UnityEngine {
 				}
 			}
 			foreach (Transform child in go.transform.children.ToArray()) {
-				CollectScripts(child.go, list);
+				CollectScripts(child.go, list, false);
 			}
 		}
 
@@ -202,7 +204,7 @@ namespace UnityEngine {
 		//////////////////////////////////////// Frame
 
 		internal static void RunFrame() {
-			inFrame = true;
+			LoadPendingLevel();
 			MonoBehaviour[] snapshot = behaviours.ToArray();
 			foreach (MonoBehaviour mb in snapshot) {
 				if (!mb.started && Runs(mb)) {
@@ -220,12 +222,7 @@ namespace UnityEngine {
 			ProcessDestroys();
 			behaviours.RemoveAll(mb => mb.destroyed);
 			colliders.RemoveAll(c => c.destroyed);
-			inFrame = false;
-			if (pendingLevel != null) {
-				string level = pendingLevel;
-				pendingLevel = null;
-				LoadLevelNow(level);
-			}
+			LoadPendingLevel();
 		}
 
 		static bool Runs(MonoBehaviour mb) {
@@ -416,11 +413,18 @@ namespace UnityEngine {
 				Debug.Log("Level '" + name + "' is not registered");
 				return;
 			}
-			if (inFrame) {
-				pendingLevel = name;
-			}
-			else {
-				LoadLevelNow(name);
+			pendingLevel = name;
+		}
+
+		/// <summary>
+		/// A level asked for between frames (by the host, or a button it submitted) loads as the
+		/// next frame begins.
+		/// </summary>
+		internal static void LoadPendingLevel() {
+			if (pendingLevel != null) {
+				string level = pendingLevel;
+				pendingLevel = null;
+				LoadLevelNow(level);
 			}
 		}
 

@@ -108,8 +108,8 @@ namespace UnityEngine {
 
 	public sealed class Application {
 		/// <summary>
-		/// At the end of the frame (at once outside one), every root object not kept by
-		/// DontDestroyOnLoad is destroyed and the registered scene of that name is built.
+		/// At the end of the frame (as the next one begins, outside one), every root object not kept
+		/// by DontDestroyOnLoad is destroyed and the registered scene of that name is built.
 		/// </summary>
 		public static void LoadLevel(string name) {
 			Engine.LoadLevel(name);
