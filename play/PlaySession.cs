@@ -140,9 +140,9 @@ public class PlaySession {
 	}
 
 	/// <summary>
-	/// The status line, then the rows around the player from the furthest down, one character a
-	/// cell: . floor, # blocked, ~ deadly water, L log, Z zombie, P player, $ coin, + other pickup,
-	/// C car.
+	/// The status line, then the map's rows around the player (the 20 it keeps) from the furthest
+	/// down, one character a cell: . floor, # blocked, ~ deadly water, L log, Z zombie, P player,
+	/// $ coin, + other pickup, C car.
 	/// </summary>
 	public string Show() {
 		StringBuilder sb = new StringBuilder();
@@ -157,11 +157,9 @@ public class PlaySession {
 		}
 		Vector3 p = player.GroundPosition();
 		int row = (int)Mathf.Round(p.z);
-		for (int z = row + 7; z >= row - 3; z--) {
-			Slice slice = MapGenerator.Instance.SliceAt(z);
-			if (slice == null) {
-				continue;
-			}
+		for (int i = 19; i >= 0; i--) {
+			Slice slice = MapGenerator.Instance.SliceAtIndex(i);
+			int z = slice.Index();
 			sb.Append(z.ToString(CultureInfo.InvariantCulture).PadLeft(5)).Append(" |");
 			for (int x = 0; x < 10; x++) {
 				sb.Append(player.IsDead() || x != (int)Mathf.Round(p.x) || z != row ? Cell(slice, x, z) : 'P');

@@ -14,14 +14,20 @@ public class StartMenuController : MonoBehaviour {
 	public float introTime = 1.5f;
 
 	public void Run() {
+		Debug.Log("Title menu");
+		show();
+	}
+
+	public void RunWithIntro() {
+		Debug.Log("Title menu, after its intro");
+		StartCoroutine(playIntro());
+	}
+
+	private void show() {
 		playButton.SetActive(true);
 		foreach (SlideInGUIItem item in menuItems) {
 			item.SlideIn();
 		}
-	}
-
-	public void RunWithIntro() {
-		StartCoroutine(playIntro());
 	}
 
 	private IEnumerator playIntro() {
@@ -33,7 +39,7 @@ public class StartMenuController : MonoBehaviour {
 		}
 		// A run started during the intro keeps the menu away.
 		if (GameData.gameState == GameState.MENUS) {
-			Run();
+			show();
 		}
 	}
 

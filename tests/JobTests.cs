@@ -23,6 +23,7 @@ public class JobTests {
 		Assert.NotNull(Game.Active("CharactersButton"));
 		Assert.Equal(2, AndroidNotificationManager.instance.Scheduled.Count);
 		Assert.True(UnityAnalytics.Started);
+		Assert.True(ImmersiveMode.instance.IsImmersive);
 		for (int i = 0; i < 20; i++) {
 			Assert.Equal(i - 8, MapGenerator.Instance.SliceAtIndex(i).Index());
 		}
@@ -244,6 +245,15 @@ public class JobTests {
 		Game.NoErrors();
 	}
 
+	static ZombieScoreTag Tag(string name) {
+		foreach (ZombieScoreTag tag in Object.FindObjectsOfType<ZombieScoreTag>()) {
+			if (tag.nameTextMesh.text == name) {
+				return tag;
+			}
+		}
+		return null;
+	}
+
 	[Fact]
 	public void SignedInOtherPlayersStandAsTaggedScoreZombiesOnTheirRows() {
 		string scores = Game.TempFile("60 Alice", "75 Bob Smith", "20 Carol");
@@ -255,14 +265,16 @@ public class JobTests {
 		Assert.True(GameServiceManager.Instance.IsConnected());
 		Assert.NotNull(Game.Active("SignOutButton"));
 		s.Click("LeaderboardButton");
-		Game.AdvanceMap(80);
-		Dictionary<string, int> tags = new Dictionary<string, int>();
-		foreach (ZombieScoreTag tag in Object.FindObjectsOfType<ZombieScoreTag>()) {
-			tags[tag.nameTextMesh.text] = (int)tag.transform.position.z;
-		}
-		Assert.Equal(60, tags["Alice"]);
-		Assert.Equal(75, tags["Bob Smith"]);
-		Assert.False(tags.ContainsKey("Carol"));
+		Game.AdvanceMap(55);
+		ZombieScoreTag alice = Tag("Alice");
+		Assert.Equal(60, alice.transform.position.z);
+		Assert.Equal("60", alice.scoreTextMesh.text);
+		Zombie zombie = (Zombie)Game.Row(60).EnemyAt(alice.transform.position.x);
+		zombie.Damage(3, zombie.transform.position, Vector3.zero, DestructionEffect.None, true);
+		Game.AdvanceMap(70);
+		Assert.Equal(75, Tag("Bob Smith").transform.position.z);
+		Assert.Null(Tag("Carol"));
+		Assert.Contains("friendKillAchievement", UM_GameServiceManager.instance.UnlockedAchievements);
 		System.IO.File.Delete(scores);
 		Game.NoErrors();
 	}

@@ -101,4 +101,34 @@ public class PlayerTests {
 		Assert.Null(Game.Active("CountDown"));
 		Game.NoErrors();
 	}
+
+	[Theory]
+	[InlineData(CharacterType.MONEY)]
+	[InlineData(CharacterType.HEADLESSHORSE)]
+	public void TheBodyDiesWithThePlayer(CharacterType type) {
+		PlaySession s = Game.Start();
+		GameData.curCharacter = (int)type;
+		s.Wait(1.1f);
+		Character body = Game.Player.GetComponentInChildren<Character>();
+		Gibs[] gibs = body.GetComponentsInChildren<Gibs>();
+		Vector3 bob = body.transform.localPosition;
+		s.Wait(0.5f);
+		Assert.Equal(type == CharacterType.HEADLESSHORSE, bob != body.transform.localPosition);
+		Game.Clear(1);
+		Game.ZombieAt(5, 1);
+		s.Click("PlayButton");
+		for (int i = 0; i < 300 && !Game.Player.IsDead(); i++) {
+			s.Wait(1f / 60f);
+		}
+		Assert.All(gibs, g => Assert.True(g.IsGibbing()));
+		if (type == CharacterType.MONEY) {
+			Assert.Null(((DogWalker)body).dog.GetComponent<SpringJoint>());
+		}
+		else {
+			bob = body.transform.localPosition;
+			s.Wait(0.5f);
+			Assert.Equal(bob, body.transform.localPosition);
+		}
+		Game.NoErrors();
+	}
 }

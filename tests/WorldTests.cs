@@ -107,4 +107,54 @@ public class WorldTests {
 		Assert.NotNull(Object.FindObjectOfType<ZombieShockEffect>());
 		Game.NoErrors();
 	}
+
+	[Fact]
+	public void RollingBarrelsFlamesAndPolesKillZombiesWithFireOrElectricity() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		Game.Clear(2, 4, 6);
+		Zombie burnt = Game.ZombieAt(5, 2);
+		Zombie crushed = Game.ZombieAt(5, 4);
+		Zombie shocked = Game.ZombieAt(5, 6);
+		Gibs[] gibs = burnt.GetComponentsInChildren<Gibs>();
+		GameObject flames = PrefabFactory.Instance.CreateFlameEmitter();
+		flames.transform.position = new Vector3(1f, 0.5f, 2f);
+		flames.GetComponent<FlameEmitter>().StartEmitting(4f);
+		GameObject barrels = PrefabFactory.Instance.CreateBarrelEmitter();
+		barrels.transform.position = new Vector3(12f, 0.5f, 4f);
+		barrels.GetComponent<BarrelEmitter>().StartEmitting(-4f);
+		Pole pole = PrefabFactory.Instance.CreatePole(0).GetComponent<Pole>();
+		pole.transform.position = new Vector3(5f, 0.5f, 7f);
+		WaitForDeath(s, burnt);
+		Assert.True(gibs[0].IsGibbing());
+		Assert.True(gibs[0].GetComponent<Burner>().particles[0].IsPlaying());
+		WaitForDeath(s, crushed);
+		Assert.NotNull(Object.FindObjectOfType<RollingBarrel>());
+		WaitForDeath(s, shocked);
+		Assert.NotNull(Object.FindObjectOfType<ZombieShockEffect>());
+		Game.NoErrors();
+	}
+
+	static void WaitForDeath(PlaySession s, Zombie zombie) {
+		for (int i = 0; i < 600 && zombie != null; i++) {
+			s.Wait(1f / 60f);
+		}
+		Assert.True(zombie == null);
+	}
+
+	[Fact]
+	public void TheCameraFollowsThePlayerForwardButNotBackPastTheOldestRow() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		Transform camera = Object.FindObjectOfType<CameraFollow>().transform;
+		float start = camera.position.z;
+		Game.Clear(0, 1, 2);
+		s.Tap();
+		s.Wait(1f);
+		Assert.Equal(start + 1f, camera.position.z, 1);
+		Game.AdvanceMap(40);
+		s.Wait(2f);
+		Assert.True(camera.position.z - start > 25f);
+		Game.NoErrors();
+	}
 }
