@@ -265,6 +265,7 @@ public class JobTests {
 		Assert.True(GameServiceManager.Instance.IsConnected());
 		Assert.NotNull(Game.Active("SignOutButton"));
 		s.Click("LeaderboardButton");
+		Assert.Equal(1, UM_GameServiceManager.instance.LeaderBoardUIShownCount);
 		Game.AdvanceMap(55);
 		ZombieScoreTag alice = Tag("Alice");
 		Assert.Equal(60, alice.transform.position.z);

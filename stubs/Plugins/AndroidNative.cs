@@ -13,13 +13,13 @@ public class ImmersiveMode : SA_Singleton<ImmersiveMode> {
 }
 
 public class AndroidNotificationBuilder {
-	public int Id { get; private set; }
-	public string Title { get; private set; }
-	public string Message { get; private set; }
+	internal int Id { get; private set; }
+	internal string Title { get; private set; }
+	internal string Message { get; private set; }
 	// Seconds from scheduling until the notification shows.
 	public int Time { get; private set; }
-	public string IconName { get; private set; }
-	public string LargeIcon { get; private set; }
+	internal string IconName { get; private set; }
+	internal string LargeIcon { get; private set; }
 
 	public AndroidNotificationBuilder(int id, string title, string message, int time) {
 		Id = id;

@@ -172,11 +172,6 @@ public static class GooglePlayConnection {
 }
 
 public class ISN_Result {
-	public bool IsSucceeded { get; private set; }
-
-	public ISN_Result(bool isSucceeded) {
-		IsSucceeded = isSucceeded;
-	}
 }
 
 public class GPScore {
@@ -285,9 +280,9 @@ public class GooglePlayerTemplate {
 }
 
 public class GameCenterPlayerTemplate {
-	public string playerId { get; private set; }
-	public string alias { get; private set; }
-	public string displayName { get; private set; }
+	internal string playerId { get; private set; }
+	internal string alias { get; private set; }
+	internal string displayName { get; private set; }
 
 	public GameCenterPlayerTemplate(string id, string alias, string displayName) {
 		playerId = id;
@@ -413,7 +408,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager> {
 
 		List<Action<ISN_Result>> list;
 		if (listeners.TryGetValue(ScoreRequestReceived, out list)) {
-			ISN_Result result = new ISN_Result(true);
+			ISN_Result result = new ISN_Result();
 			foreach (Action<ISN_Result> listener in new List<Action<ISN_Result>>(list)) {
 				listener(result);
 			}

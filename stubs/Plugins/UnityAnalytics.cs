@@ -8,8 +8,6 @@ namespace UnityEngine.Cloud.Analytics {
 		private static readonly List<KeyValuePair<string, Dictionary<string, object>>> events = new List<KeyValuePair<string, Dictionary<string, object>>>();
 
 		public static bool Started { get; private set; }
-		public static string ProjectId { get; private set; }
-
 		// Every custom event sent, in order, each with a copy of its data.
 		public static List<KeyValuePair<string, Dictionary<string, object>>> Events {
 			get { return events; }
@@ -17,7 +15,6 @@ namespace UnityEngine.Cloud.Analytics {
 
 		public static void StartSDK(string projectId) {
 			Started = true;
-			ProjectId = projectId;
 			Debug.Log("Analytics: started for project " + projectId);
 		}
 
@@ -37,7 +34,6 @@ namespace UnityEngine.Cloud.Analytics {
 
 		internal static void Reset() {
 			Started = false;
-			ProjectId = null;
 			events.Clear();
 		}
 	}

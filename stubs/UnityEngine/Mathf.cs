@@ -30,14 +30,11 @@ namespace UnityEngine {
 
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 
 		/// <summary>
 		/// Halves round to the even neighbour, as Unity's does.
 		/// </summary>
 		public static float Round(float f) { return (float)Math.Round(f); }
-
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 
 		public static float Clamp(float value, float min, float max) {
 			return value < min ? min : (value > max ? max : value);
@@ -107,9 +104,6 @@ namespace UnityEngine {
 			this.g = g;
 			this.b = b;
 			this.a = a;
-		}
-
-		public Color(float r, float g, float b) : this(r, g, b, 1f) {
 		}
 
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }

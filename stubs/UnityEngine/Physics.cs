@@ -84,7 +84,6 @@ namespace UnityEngine {
 		bool isKinematicField;
 		bool useGravityField = true;
 		bool detectCollisionsField = true;
-		bool sleeping;
 
 		public bool isKinematic {
 			get { return isKinematicField; }
@@ -110,11 +109,9 @@ namespace UnityEngine {
 		}
 
 		public void Sleep() {
-			sleeping = true;
 		}
 
 		public void WakeUp() {
-			sleeping = false;
 		}
 	}
 
@@ -133,11 +130,6 @@ namespace UnityEngine {
 	}
 
 	public struct LayerMask {
-		public int value { get; set; }
-
-		public static implicit operator int(LayerMask mask) {
-			return mask.value;
-		}
 	}
 
 	public sealed class Physics {

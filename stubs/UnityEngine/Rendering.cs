@@ -1,6 +1,6 @@
 // Stand-in for Unity's rendering and effect components: nothing is drawn; each keeps the state the
-// game sets and reads back (enabled flags, colours, materials, line points, texts, particle and
-// animation playing).
+// game sets and reads back (enabled flags, colours, materials, line points, texts, particles and
+// animation clips).
 using System;
 using System.Collections.Generic;
 
@@ -12,12 +12,7 @@ namespace UnityEngine {
 	}
 
 	public sealed class RenderTexture : Texture {
-		public int width { get; private set; }
-		public int height { get; private set; }
-
 		public RenderTexture(int width, int height, int depth) {
-			this.width = width;
-			this.height = height;
 		}
 	}
 
@@ -117,12 +112,9 @@ namespace UnityEngine {
 
 		public RenderTexture targetTexture { get; set; }
 
-		/// <summary>Draws nothing; counts the pictures taken.</summary>
+		/// <summary>Draws nothing.</summary>
 		public void Render() {
-			renderCount++;
 		}
-
-		int renderCount;
 	}
 
 	public enum LightShadows {
@@ -187,9 +179,6 @@ namespace UnityEngine {
 
 	public sealed class Animation : Behaviour {
 		List<AnimationState> states = new List<AnimationState>();
-		bool playing;
-
-		public bool isPlaying { get { return playing; } }
 
 		public AnimationState this[string name] {
 			get { return states.Find(s => s.name == name); }
@@ -203,11 +192,9 @@ namespace UnityEngine {
 		}
 
 		public void Play() {
-			playing = states.Count > 0;
 		}
 
 		public void Stop() {
-			playing = false;
 		}
 	}
 

@@ -31,12 +31,6 @@ namespace UnityEngine {
 			set { SetParent(value, true); }
 		}
 
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) {
-			return children[index];
-		}
-
 		public Vector3 position {
 			get { return (object)parentField == null ? localPositionField : parentField.TransformPoint(localPositionField); }
 			set { localPositionField = (object)parentField == null ? value : parentField.InverseTransformPoint(value); }
