@@ -44,8 +44,8 @@ public class InstantWeapon : Weapon
 				Vector3 shot;
 				if (concurrentShots == 1) {
 					// Random angle within the cone. For example, with a spread of 10° the result
-					// falls between -5° and +5°... offset by the +0.5 term to the range [0°, 10°].
-					shot = Quaternion.AngleAxis((UnityEngine.Random.Range(0f,1f) + 0.5f)*spreadAngle - spreadAngle*0.5f,Vector3.up)*direction;
+					// falls between -5° and +5°.
+					shot = Quaternion.AngleAxis(UnityEngine.Random.Range(0f,1f)*spreadAngle - spreadAngle*0.5f,Vector3.up)*direction;
 				} else {
 					// Pellets evenly spaced across the cone. For 5 pellets with 10° spread: -4,
 					// -2, 0, 2, 4 degrees.

@@ -72,7 +72,7 @@ public class LightningWeapon : Weapon
 				}
 				allCollisions.Remove (closest);
 			}
-			LightningEffect.Create (visualOrigin, shotTarget, Mathf.Max (tracerDuration, 0.05f), tracerStartColor, tracerStartColor);
+			LightningEffect.Create (visualOrigin, shotTarget, Mathf.Max (tracerDuration, 0.05f), tracerStartColor, tracerEndColor);
 		}
 		
 		if (kills >= 6 && weaponType == WeaponType.Lightning) {

@@ -36,7 +36,7 @@ public class Water : Liquid {
 		// they flow right. Otherwise the direction alternates after two equal runs, or is random.
 		if(minWaterInd >= w.traversability.Length / 2)
 			w.direction = false;
-		if(maxWaterInd < w.traversability.Length / 2)
+		else if(maxWaterInd < w.traversability.Length / 2)
 			w.direction = true;
 		else if(numSameDir >= maxSameDir) {
 			w.direction = !lastDir;

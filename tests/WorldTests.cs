@@ -157,4 +157,15 @@ public class WorldTests {
 		Assert.True(camera.position.z - start > 25f);
 		Game.NoErrors();
 	}
+
+	[Fact]
+	public void StreamLogsFlowLeftWhenTheOpeningsAreRightAndRightWhenTheyAreLeft() {
+		Game.Start().Wait(0.1f);
+		bool[] right = { false, false, false, false, false, false, true, true, false, true };
+		bool[] left = { true, true, false, true, false, false, false, false, false, false };
+		for (int i = 0; i < 12; i++) {
+			Assert.False(((Water)Water.Create(100 + 2 * i, true, right)).Direction());
+			Assert.True(((Water)Water.Create(101 + 2 * i, false, left)).Direction());
+		}
+	}
 }
