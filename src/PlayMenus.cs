@@ -134,23 +134,14 @@ public static class PlayMenus {
 		GameObject menu = panel("CharacterMenu");
 		CharacterMenuController c = menu.AddComponent<CharacterMenuController>();
 		c.gc = gc;
-		GameObject row = PlayScene.Make("CharacterRow", menu.transform, typeof(ScrollBox3D));
-		Array characters = Enum.GetValues(typeof(CharacterType));
-		GameObject first = null, last = null;
-		foreach (CharacterType type in characters) {
-			GameObject o = PlayScene.Make("Character_" + type, row.transform, typeof(MenuCharacter), typeof(Button));
-			o.transform.localPosition = new Vector3(2f * (int)type, 0f, 0f);
-			MenuCharacter mc = o.GetComponent<MenuCharacter>();
-			mc.characterType = type;
-			mc.lockedSign = PlayScene.Child(o, "Locked", Vector3.up);
-			o.GetComponent<Button>().onClick.AddListener(mc.Choose);
-			first = first == null ? o : first;
-			last = o;
+		ScrollBox3D box = scrollRow(menu, "Character", typeof(CharacterType), typeof(MenuCharacter), typeof(Button));
+		MenuCharacter[] characters = box.GetComponentsInChildren<MenuCharacter>();
+		for (int i = 0; i < characters.Length; i++) {
+			MenuCharacter mc = characters[i];
+			mc.characterType = (CharacterType)i;
+			mc.lockedSign = PlayScene.Child(mc.gameObject, "Locked", Vector3.up);
+			mc.GetComponent<Button>().onClick.AddListener(mc.Choose);
 		}
-		ScrollBox3D box = row.GetComponent<ScrollBox3D>();
-		box.firstInList = first.transform;
-		box.lastInList = last.transform;
-		box.scrollPanel = (RectTransform)ui("CharacterPanel", menu.transform, new Vector2(540f, 960f), new Vector2(960f, 400f)).transform;
 		c.scrollBox = box;
 
 		GameObject scroll = ui("CharacterScroll", menu.transform, new Vector2(540f, 960f), new Vector2(960f, 400f), typeof(ScrollRect), typeof(ScrollableMenuSelectionItem));
@@ -171,22 +162,29 @@ public static class PlayMenus {
 	private static WeaponMenuController weaponMenu(GameController gc) {
 		GameObject menu = panel("WeaponMenu");
 		WeaponMenuController c = menu.AddComponent<WeaponMenuController>();
-		GameObject row = PlayScene.Make("WeaponRow", menu.transform, typeof(ScrollBox3D));
-		GameObject first = null, last = null;
-		foreach (WeaponType type in Enum.GetValues(typeof(WeaponType))) {
-			GameObject o = PlayScene.Make("Weapon_" + type, row.transform);
-			o.transform.localPosition = new Vector3(2f * (int)type, 0f, 0f);
-			first = first == null ? o : first;
-			last = o;
-		}
-		ScrollBox3D box = row.GetComponent<ScrollBox3D>();
-		box.firstInList = first.transform;
-		box.lastInList = last.transform;
-		box.scrollPanel = (RectTransform)ui("WeaponPanel", menu.transform, new Vector2(540f, 960f), new Vector2(960f, 400f)).transform;
-		c.scrollBox = box;
+		c.scrollBox = scrollRow(menu, "Weapon", typeof(WeaponType));
 		MenuSelectionItem back = padButton("WeaponsBackButton", menu.transform, new Vector2(150f, 1800f), gc.OpenLastMenu);
 		padSupport(menu, back, back);
 		return c;
+	}
+
+	/// <summary>
+	/// A row of the enum's members, Name_MEMBER two units apart, that the menu's scroll moves.
+	/// </summary>
+	private static ScrollBox3D scrollRow(GameObject menu, string name, Type members, params Type[] types) {
+		GameObject row = PlayScene.Make(name + "Row", menu.transform, typeof(ScrollBox3D));
+		ScrollBox3D box = row.GetComponent<ScrollBox3D>();
+		int i = 0;
+		foreach (object member in Enum.GetValues(members)) {
+			Transform item = PlayScene.Make(name + "_" + member, row.transform, types).transform;
+			item.localPosition = new Vector3(2f * i++, 0f, 0f);
+			if (box.firstInList == null) {
+				box.firstInList = item;
+			}
+			box.lastInList = item;
+		}
+		box.scrollPanel = (RectTransform)ui(name + "Panel", menu.transform, new Vector2(540f, 960f), new Vector2(960f, 400f)).transform;
+		return box;
 	}
 
 	/// <summary>

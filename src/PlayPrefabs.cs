@@ -380,19 +380,27 @@ public static class PlayPrefabs {
 	}
 
 	/// <summary>
-	/// The RPG's rocket: a solid shot with a non-kinematic Rigidbody on the projectile layer, which
-	/// meets zombies and obstacles and explodes.
+	/// A solid shot on the projectile layer, flying for three seconds.
+	/// </summary>
+	private static T projectile<T>(string name, float speed, Vector3 size) where T : Projectile {
+		GameObject o = make(name, typeof(T));
+		o.layer = PlayScene.ProjectileLayer;
+		T p = o.GetComponent<T>();
+		p.speed = speed;
+		p.timeToLive = 3f;
+		PlayScene.Box(o, size, Vector3.zero, false);
+		return p;
+	}
+
+	/// <summary>
+	/// The RPG's rocket, with a non-kinematic Rigidbody so that it meets zombies and obstacles, and
+	/// explodes.
 	/// </summary>
 	private static GameObject rocket() {
-		GameObject o = make("Rocket", typeof(Projectile));
-		o.layer = PlayScene.ProjectileLayer;
-		Projectile p = o.GetComponent<Projectile>();
-		p.speed = 10f;
-		p.timeToLive = 3f;
+		Projectile p = projectile<Projectile>("Rocket", 10f, new Vector3(0.2f, 0.2f, 0.4f));
 		p.explosionObject = explosion();
-		PlayScene.Box(o, new Vector3(0.2f, 0.2f, 0.4f), Vector3.zero, false);
-		o.AddComponent<Rigidbody>().useGravity = false;
-		return o;
+		p.gameObject.AddComponent<Rigidbody>().useGravity = false;
+		return p.gameObject;
 	}
 
 	/// <summary>
@@ -409,15 +417,10 @@ public static class PlayPrefabs {
 	}
 
 	private static GameObject bolt() {
-		GameObject o = make("Bolt", typeof(CrossbowBolt));
-		o.layer = PlayScene.ProjectileLayer;
-		CrossbowBolt b = o.GetComponent<CrossbowBolt>();
-		b.speed = 15f;
-		b.timeToLive = 3f;
+		CrossbowBolt b = projectile<CrossbowBolt>("Bolt", 15f, new Vector3(0.1f, 0.1f, 0.5f));
 		b.damage = 3;
-		PlayScene.Box(o, new Vector3(0.1f, 0.1f, 0.5f), Vector3.zero, false);
-		PlayScene.Child(o, "Trail", Vector3.zero, typeof(TrailRenderer));
-		return o;
+		PlayScene.Child(b.gameObject, "Trail", Vector3.zero, typeof(TrailRenderer));
+		return b.gameObject;
 	}
 
 	////////////////////////////////////////
