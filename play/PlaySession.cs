@@ -157,12 +157,14 @@ public class PlaySession {
 		}
 		Vector3 p = player.GroundPosition();
 		int row = (int)Mathf.Round(p.z);
+		Car[] cars = UnityEngine.Object.FindObjectsOfType<Car>();
+		Pickup[] pickups = UnityEngine.Object.FindObjectsOfType<Pickup>();
 		for (int i = 19; i >= 0; i--) {
 			Slice slice = MapGenerator.Instance.SliceAtIndex(i);
 			int z = slice.Index();
 			sb.Append(z.ToString(CultureInfo.InvariantCulture).PadLeft(5)).Append(" |");
 			for (int x = 0; x < 10; x++) {
-				sb.Append(player.IsDead() || x != (int)Mathf.Round(p.x) || z != row ? Cell(slice, x, z) : 'P');
+				sb.Append(player.IsDead() || x != (int)Mathf.Round(p.x) || z != row ? Cell(slice, x, z, cars, pickups) : 'P');
 			}
 			sb.Append("|\n");
 		}
@@ -179,11 +181,11 @@ public class PlaySession {
 		return list.Count > 0 ? string.Join(",", list) : "none";
 	}
 
-	static char Cell(Slice slice, int x, int z) {
+	static char Cell(Slice slice, int x, int z, Car[] cars, Pickup[] pickups) {
 		if (slice.EnemyAt(x) != null) {
 			return 'Z';
 		}
-		foreach (Car car in UnityEngine.Object.FindObjectsOfType<Car>()) {
+		foreach (Car car in cars) {
 			Vector3 c = car.transform.position;
 			if (Mathf.Round(c.z) == z && Mathf.Abs(c.x - x) < 1f) {
 				return 'C';
@@ -193,7 +195,7 @@ public class PlaySession {
 		if (log != null && Mathf.Abs(log.transform.position.x - x) <= log.Length() * 0.5f) {
 			return 'L';
 		}
-		foreach (Pickup pickup in UnityEngine.Object.FindObjectsOfType<Pickup>()) {
+		foreach (Pickup pickup in pickups) {
 			Vector3 c = pickup.transform.position;
 			if (pickup.collider.enabled && Mathf.Round(c.x) == x && Mathf.Round(c.z) == z) {
 				return pickup.pickupType == PickupType.Coin ? '$' : '+';

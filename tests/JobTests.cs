@@ -326,6 +326,7 @@ public class JobTests {
 		PlaySession s = Game.Start();
 		s.Wait(2.7f);
 		Assert.Equal(1f, AudioListener.volume);
+		Assert.True(PrefabFactory.Instance.CreateBurningCar_Random().GetComponentInChildren<ParticleFix>().IsPlaying());
 		s.Click("SettingsButton");
 		s.Click("SoundButton");
 		s.Click("QualityButton");
@@ -336,6 +337,7 @@ public class JobTests {
 		Assert.Null(Game.Active("Fog"));
 		Assert.NotNull(Game.Active("FlatBackdrop"));
 		Assert.Equal(LightShadows.None, Game.Active("Sun").GetComponent<Light>().shadows);
+		Assert.False(PrefabFactory.Instance.CreateBurningCar_Random().GetComponentInChildren<ParticleFix>().IsPlaying());
 		Game.NoErrors();
 	}
 }
