@@ -96,15 +96,18 @@ public class ServiceTests {
 	[Fact]
 	public void AdsAreAvailableOnTheFirstRunThenOnlyAfterTheirInterval() {
 		PlaySession s = Game.Start();
-		s.Wait(1.1f);
+		s.Wait(2.7f);
 		AdsManager ads = UnityEngine.Object.FindObjectOfType<AdsManager>();
+		s.Click("CoinsButton");
 		Assert.True(ads.IsAdAvailable());
-		ads.ShowAd();
-		Assert.False(ads.IsAdAvailable());
+		s.Click("VideoButton");
+		Assert.Equal(50, GameData.GetNumCoins());
 		s.Wait(119f);
 		Assert.False(ads.IsAdAvailable());
 		s.Wait(2f);
 		Assert.True(ads.IsAdAvailable());
-		Assert.Equal(50, GameData.GetNumCoins());
+		s.Click("CoinsBackButton");
+		s.Click("CoinsButton");
+		Assert.NotNull(Game.Active("VideoButton"));
 	}
 }

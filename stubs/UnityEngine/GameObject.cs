@@ -125,10 +125,13 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Calls the named method on every script of this object, as Unity's SendMessage does.
+		/// Calls the named method on every script of this object, as Unity's SendMessage does; an
+		/// inactive object hears nothing.
 		/// </summary>
 		public void SendMessage(string methodName) {
-			Engine.SendMessage(this, methodName, null);
+			if (activeInHierarchy) {
+				Engine.SendMessage(this, methodName, null);
+			}
 		}
 
 		/// <summary>
