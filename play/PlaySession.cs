@@ -142,7 +142,7 @@ public class PlaySession {
 	/// <summary>
 	/// The status line, then the map's rows around the player (the 20 it keeps) from the furthest
 	/// down, one character a cell: . floor, # blocked, ~ deadly water, L log, Z zombie, P player,
-	/// $ coin, + other pickup, C car.
+	/// $ coin, + other pickup, C car; a row's score zombies are named after it with their scores.
 	/// </summary>
 	public string Show() {
 		StringBuilder sb = new StringBuilder();
@@ -159,6 +159,7 @@ public class PlaySession {
 		int row = (int)Mathf.Round(p.z);
 		Car[] cars = UnityEngine.Object.FindObjectsOfType<Car>();
 		Pickup[] pickups = UnityEngine.Object.FindObjectsOfType<Pickup>();
+		ZombieScoreTag[] tags = UnityEngine.Object.FindObjectsOfType<ZombieScoreTag>();
 		for (int i = 19; i >= 0; i--) {
 			Slice slice = MapGenerator.Instance.SliceAtIndex(i);
 			int z = slice.Index();
@@ -166,7 +167,13 @@ public class PlaySession {
 			for (int x = 0; x < 10; x++) {
 				sb.Append(player.IsDead() || x != (int)Mathf.Round(p.x) || z != row ? Cell(slice, x, z, cars, pickups) : 'P');
 			}
-			sb.Append("|\n");
+			sb.Append('|');
+			foreach (ZombieScoreTag tag in tags) {
+				if (Mathf.Round(tag.transform.position.z) == z) {
+					sb.Append(' ').Append(tag.nameTextMesh.text).Append(' ').Append(tag.scoreTextMesh.text);
+				}
+			}
+			sb.Append('\n');
 		}
 		return sb.ToString();
 	}
