@@ -108,6 +108,15 @@ static class Game {
 		return pickup.GetComponent<Pickup>();
 	}
 
+	/// <summary>
+	/// Runs frames until done holds, for at most that many seconds.
+	/// </summary>
+	public static void Until(PlaySession s, Func<bool> done, float seconds = 10f) {
+		for (int i = 0; i < seconds * 60f && !done(); i++) {
+			s.Wait(1f / 60f);
+		}
+	}
+
 	public static void NoErrors() {
 		Assert.Equal(0, Host.ErrorCount);
 	}

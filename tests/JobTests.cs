@@ -101,9 +101,7 @@ public class JobTests {
 		Game.Clear(z - 1);
 		Game.Teleport(5f, z - 1);
 		s.Wait(0.1f);
-		while (water.FloaterAt(5f) == null || Mathf.Abs(water.FloaterAt(5f).transform.position.x - 5f) > 0.3f) {
-			s.Wait(1f / 60f);
-		}
+		Game.Until(s, () => water.FloaterAt(5f) != null && Mathf.Abs(water.FloaterAt(5f).transform.position.x - 5f) < 0.3f);
 		s.Tap();
 		s.Wait(0.3f);
 		Assert.NotNull(Game.Player.Floater());
@@ -139,14 +137,10 @@ public class JobTests {
 		float ammo = weapon.ammo;
 		s.Click("PlayButton");
 		Assert.True(s.Fire());
-		for (int i = 0; i < 600 && zombie != null; i++) {
-			s.Wait(1f / 60f);
-		}
+		Game.Until(s, () => zombie == null);
 		Assert.True(zombie == null, type + " did not kill");
 		Assert.True(weapon.ammo < ammo);
-		for (int i = 0; i < 600 && Game.Player.HeldWeapon() != null; i++) {
-			s.Wait(1f / 60f);
-		}
+		Game.Until(s, () => Game.Player.HeldWeapon() == null);
 		Assert.Null(Game.Player.HeldWeapon());
 		Assert.False(Game.Player.IsDead());
 		if (type != WeaponType.Crossbow) {

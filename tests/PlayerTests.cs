@@ -6,9 +6,7 @@ using Xunit;
 /// </summary>
 public class PlayerTests {
 	static void WaitForDeathMenu(PlaySession s) {
-		for (int i = 0; i < 900 && GameController.curMenuType != MenuType.DEATH; i++) {
-			s.Wait(1f / 60f);
-		}
+		Game.Until(s, () => GameController.curMenuType == MenuType.DEATH, 15f);
 		Assert.True(Game.Player.IsDead());
 		Assert.Equal(MenuType.DEATH, GameController.curMenuType);
 		Assert.NotNull(Game.Active("DeathMenu"));
@@ -33,9 +31,7 @@ public class PlayerTests {
 		Game.Clear(water.Index() - 1);
 		Game.Teleport(5f, water.Index() - 1);
 		s.Wait(0.1f);
-		while (water.FloaterAt(5f) != null || water.FloaterAt(4f) != null || water.FloaterAt(6f) != null) {
-			s.Wait(1f / 60f);
-		}
+		Game.Until(s, () => water.FloaterAt(4f) == null && water.FloaterAt(5f) == null && water.FloaterAt(6f) == null);
 		s.Tap();
 		s.Wait(0.3f);
 		Assert.True(Game.Player.ShouldDrown());
@@ -117,9 +113,7 @@ public class PlayerTests {
 		Game.Clear(1);
 		Game.ZombieAt(5, 1);
 		s.Click("PlayButton");
-		for (int i = 0; i < 300 && !Game.Player.IsDead(); i++) {
-			s.Wait(1f / 60f);
-		}
+		Game.Until(s, () => Game.Player.IsDead(), 5f);
 		Assert.All(gibs, g => Assert.True(g.IsGibbing()));
 		if (type == CharacterType.MONEY) {
 			Assert.Null(((DogWalker)body).dog.GetComponent<SpringJoint>());

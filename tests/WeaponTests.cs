@@ -21,9 +21,7 @@ public class WeaponTests {
 
 	static void FireUntil(PlaySession s, System.Func<bool> done) {
 		s.Fire();
-		for (int i = 0; i < 300 && !done(); i++) {
-			s.Wait(1f / 60f);
-		}
+		Game.Until(s, done, 5f);
 		s.Release();
 	}
 

@@ -75,10 +75,10 @@ public class WorldTests {
 		}
 		Zombie zombie = Zombie.Create(road, x);
 		Car car = null;
-		for (int i = 0; i < 900 && zombie != null; i++) {
-			s.Wait(1f / 60f);
+		Game.Until(s, () => {
 			car = car ?? road.GetComponentInChildren<Car>();
-		}
+			return zombie == null;
+		}, 15f);
 		Assert.True(zombie == null);
 		Assert.NotNull(car);
 		s.Wait(10f);
@@ -93,10 +93,7 @@ public class WorldTests {
 		TeslaCoil coil = TeslaCoil.Create(4f, 3f, 5f, 1);
 		coil.transform.position = new Vector3(4.5f, 0.5f, 5f);
 		GlowEffect glow = null;
-		for (int i = 0; i < 600 && glow == null; i++) {
-			s.Wait(1f / 60f);
-			glow = Object.FindObjectOfType<GlowEffect>();
-		}
+		Game.Until(s, () => (glow = Object.FindObjectOfType<GlowEffect>()) != null);
 		Vector3 target = glow.transform.position;
 		Zombie zombie = Zombie.Create(Game.Row((int)target.z), (int)target.x);
 		s.Wait(0.5f);
@@ -136,9 +133,7 @@ public class WorldTests {
 	}
 
 	static void WaitForDeath(PlaySession s, Zombie zombie) {
-		for (int i = 0; i < 600 && zombie != null; i++) {
-			s.Wait(1f / 60f);
-		}
+		Game.Until(s, () => zombie == null);
 		Assert.True(zombie == null);
 	}
 
