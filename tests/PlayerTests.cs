@@ -75,6 +75,19 @@ public class PlayerTests {
 	}
 
 	[Fact]
+	public void ResumingTheAppMidRunPausesTheGame() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		s.Click("PlayButton");
+		Host.PauseApplication(true);
+		Assert.Equal(GameState.PLAYING, GameData.gameState);
+		Host.PauseApplication(false);
+		Assert.Equal(GameState.PAUSED, GameData.gameState);
+		Assert.NotNull(Game.Active("UnpauseButton"));
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void PauseStopsTheWorldUntilTheCountdownResumesIt() {
 		PlaySession s = Game.Start();
 		s.Wait(1.1f);
