@@ -103,7 +103,8 @@ public class PlaySession {
 	}
 
 	/// <summary>
-	/// One press of the game pad (attached on first use): up, down, left, right, a or b.
+	/// One press of the game pad (attached on first use), up, down, left, right, a or b: its press
+	/// frame and its release frame.
 	/// </summary>
 	public bool Pad(string control) {
 		InputDevice pad = InputManager.ActiveDevice;
@@ -117,6 +118,7 @@ public class PlaySession {
 		case "b": pad.Action2.Press(); break;
 		default: return false;
 		}
+		Frame();
 		Frame();
 		return true;
 	}
@@ -136,6 +138,21 @@ public class PlaySession {
 		}
 		ExecuteEvents.Execute(button, new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
 		Frame();
+		return true;
+	}
+
+	/// <summary>
+	/// Moves the pointer to (x, y) and sends the active object of that name its drag event; false
+	/// when there is none.
+	/// </summary>
+	public bool Drag(string name, float x, float y) {
+		GameObject target = GameObject.Find(name);
+		if (target == null) {
+			return false;
+		}
+		Host.SetMousePosition(new Vector3(x, y, 0f));
+		Frame();
+		ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.dragHandler);
 		return true;
 	}
 
@@ -198,8 +215,7 @@ public class PlaySession {
 				return 'C';
 			}
 		}
-		Floater log = slice.FloaterAt(x);
-		if (log != null && Mathf.Abs(log.transform.position.x - x) <= log.Length() * 0.5f) {
+		if (slice.FloaterAt(x) != null) {
 			return 'L';
 		}
 		foreach (Pickup pickup in pickups) {
@@ -256,6 +272,16 @@ public class PlaySession {
 			break;
 		case "click":
 			if (!Click(arg)) {
+				output.WriteLine("no active object " + arg);
+			}
+			break;
+		case "drag":
+			float x, y;
+			if (words.Length != 4 || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+				|| !float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) {
+				output.WriteLine("drag NAME X Y");
+			}
+			else if (!Drag(arg, x, y)) {
 				output.WriteLine("no active object " + arg);
 			}
 			break;

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's body. Die ends its life: its animation stops and its gibs fly, burning after fire
-/// or an explosion.
+/// The player's body. Die ends its life: its animation stops and its gibs fly, burning after fire.
 /// </summary>
 public class Character : MonoBehaviour {
 	public Animation anim;
@@ -23,7 +22,7 @@ public class Character : MonoBehaviour {
 		if (anim != null) {
 			anim.Stop();
 		}
-		bool fire = deathType == DeathState.Burned || deathType == DeathState.Exploded;
+		bool fire = deathType == DeathState.Burned;
 		foreach (Gibs gib in GetComponentsInChildren<Gibs>()) {
 			gib.StartGibbing();
 			if (fire) {

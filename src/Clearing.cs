@@ -6,8 +6,8 @@ using System.Collections.Generic;
 /// </summary>
 public class Clearing : Slice {
 	/// <summary>
-	/// Index 0 is kept fully traversable so the start row is always open. Other rows get 0 to 2
-	/// interior obstacles.
+	/// Index 0 is kept fully traversable and empty so the start row is always open. Other rows get
+	/// 0 to 2 interior obstacles and their population.
 	/// </summary>
 	public static Slice CreateClearing(int index, bool[] previousTraversability) {
 		GameObject obj = PrefabFactory.Instance.CreateSlice(PrefabList.CLEARING);
@@ -22,11 +22,13 @@ public class Clearing : Slice {
 		else
 			clearing.SetFullyTraversable();
 		clearing.makeExterior(false, true, true);
-		List<GameServiceManager.TopScore> scores = GameServiceManager.Instance.ScoresAtIndex(index);
-		if(scores.Count > 0)
-			clearing.AddScoreZombies(scores);
-		else
-			clearing.Populate();
+		if(index != 0) {
+			List<GameServiceManager.TopScore> scores = GameServiceManager.Instance.ScoresAtIndex(index);
+			if(scores.Count > 0)
+				clearing.AddScoreZombies(scores);
+			else
+				clearing.Populate();
+		}
 		clearing.ComputeTraversability();
 		return clearing;
 	}

@@ -7,6 +7,5 @@ public enum DeathState {
 	HitByCar,
 	Electrocuted,
 	Burned,
-	Exploded,
 	Eaten
 }

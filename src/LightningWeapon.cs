@@ -54,7 +54,7 @@ public class LightningWeapon : Weapon
 				}
 				
 				Enemy e = closest.collider.gameObject.GetComponent<Enemy> ();
-				if (e != null) {					
+				if (e != null && !killedEnemies.Contains (e)) {
 					killedEnemies.Add (e);
 					
 					bool killed = e.Damage (damage, closest.point, shot * 500f * stoppingPower, destructionEffect, true);
@@ -67,7 +67,7 @@ public class LightningWeapon : Weapon
 					
 					shotTarget = closest.point;
 					// killedEnemies already holds the enemy hit by the ray, so the chain can't hit
-					// it again. Later ray hits still join the shared list.
+					// it again, and later ray hits skip the enemies that an arc has hit.
 					kills += expand2 (shotTarget, killedEnemies, layerMask);
 				}
 				allCollisions.Remove (closest);

@@ -5,10 +5,10 @@ using InControl;
 
 /// <summary>
 /// The player. It starts the map and stands on its start row, wearing the body of the current
-/// character; touches (a tap hops forward, a swipe hops its way) and the pad's d-pad or stick hop it
-/// one cell at a time, never into a blocked cell, and its first hop starts the run. Each new
+/// character; touches (a tap hops forward, a swipe hops its way) and, in a run, the pad's d-pad or
+/// stick hop it one cell at a time, never into a blocked cell, and its first hop starts the run. Each new
 /// furthest row is the score. It rides logs, holds and fires weapons, times power-ups, and dies when
-/// it drowns, is carried off the strip, is hit by a car, shock, flame or explosion, or is reached by
+/// it drowns, is carried off the strip, is hit by a car, shock or flame, or is reached by
 /// a zombie without a shield.
 /// </summary>
 public class MainPlayer : MonoBehaviour {
@@ -108,12 +108,18 @@ public class MainPlayer : MonoBehaviour {
 	////////////////////////////////////////
 
 	private void readInput() {
-		// Outside play only the title menu lets the player hop (and so start the run).
-		if (GameData.gameState == GameState.MENUS && GameController.curMenuType != MenuType.START) {
+		// Outside play only the title menu lets the player hop (and so start the run), once it has
+		// opened and taken the initial background away.
+		if (GameData.gameState == GameState.MENUS
+			&& (GameController.curMenuType != MenuType.START || gameController.initialBackground != null)) {
 			return;
 		}
 		for (int i = 0; i < Input.touchCount; i++) {
 			readTouch(Input.GetTouch(i));
+		}
+		// In the title menu the pad moves through the menu's items; it hops once the run is on.
+		if (GameData.gameState != GameState.PLAYING) {
+			return;
 		}
 		InputDevice device = InputManager.ActiveDevice;
 		if (device.DPad.WasPressed) {
@@ -417,9 +423,6 @@ public class MainPlayer : MonoBehaviour {
 		}
 		else if (o.GetComponent<Flame>() != null) {
 			die(DeathState.Burned);
-		}
-		else if (o.GetComponent<Explosion>() != null) {
-			die(DeathState.Exploded);
 		}
 		else {
 			Enemy enemy = o.GetComponent<Enemy>();

@@ -31,7 +31,7 @@ public static class PlayMenus {
 		gc.controlsMenuController = controlsMenu(gc);
 		tutorialHints();
 
-		GameObject padButtons = ui("GamePadButtons", canvas, new Vector2(540f, 960f), new Vector2(800f, 600f), typeof(Image));
+		GameObject padButtons = ui("GamePadButtons", canvas, new Vector2(540f, 960f), new Vector2(800f, 600f), typeof(Image), typeof(GamePadButtons));
 		padButtons.SetActive(false);
 		ui("GamePadScreen", canvas, Vector2.zero, Vector2.zero, typeof(GamePadButtonsScreen))
 			.GetComponent<GamePadButtonsScreen>().gamePadButtonsObj = padButtons;
@@ -128,7 +128,8 @@ public static class PlayMenus {
 	}
 
 	/// <summary>
-	/// The characters stand in a row that the menu's scroll moves; choosing one selects it.
+	/// The characters stand in a row that the menu's scroll moves; choosing one selects it, as
+	/// scrolling it to the centre does. A d-pad press scrolls by one character.
 	/// </summary>
 	private static CharacterMenuController characterMenu(GameController gc) {
 		GameObject menu = panel("CharacterMenu");
@@ -146,8 +147,9 @@ public static class PlayMenus {
 
 		GameObject scroll = ui("CharacterScroll", menu.transform, new Vector2(540f, 960f), new Vector2(960f, 400f), typeof(ScrollRect), typeof(ScrollableMenuSelectionItem));
 		scroll.GetComponent<ScrollRect>().onValueChanged.AddListener(box.Scrolled);
+		scroll.GetComponent<ScrollRect>().onValueChanged.AddListener(v => characters[(int)Mathf.Round(v.x * (characters.Length - 1))].Choose());
 		ScrollableMenuSelectionItem scrollItem = scroll.GetComponent<ScrollableMenuSelectionItem>();
-		scrollItem.scrollScale = 100f;
+		scrollItem.scrollScale = 1000f;
 		scrollItem.highlight = ui("Highlight", scroll.transform, Vector2.zero, new Vector2(980f, 420f), typeof(Image));
 		ui("UnlockedCounter", menu.transform, new Vector2(540f, 1500f), new Vector2(300f, 100f), typeof(Text), typeof(UnlockedCharactersCounter));
 		MenuSelectionItem play = padButton("CharacterPlayButton", menu.transform, new Vector2(540f, 500f), c.PlayPressed);
@@ -370,6 +372,7 @@ public static class PlayMenus {
 		UIFlasher f = o.GetComponent<UIFlasher>();
 		f.img = o.GetComponent<Image>();
 		f.normalColor = new Color(1f, 1f, 1f, 0f);
+		f.img.color = f.normalColor;
 		f.flashingColor = Color.yellow;
 		return f;
 	}

@@ -3,8 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// The title menu. Run shows the Play button and slides the other items in; RunWithIntro first plays
-/// the title intro and then brings the sound back, unless it is off; Dismiss hides the menu and
-/// slides the gameplay controls in.
+/// the title intro and then brings the sound back, unless it is off; Dismiss hides the menu from
+/// touches and the pad and slides the gameplay controls in.
 /// </summary>
 public class StartMenuController : MonoBehaviour {
 	public GameObject playButton;
@@ -24,6 +24,7 @@ public class StartMenuController : MonoBehaviour {
 	}
 
 	private void show() {
+		GetComponent<MenuControllerSupport>().enabled = true;
 		playButton.SetActive(true);
 		foreach (SlideInGUIItem item in menuItems) {
 			item.SlideIn();
@@ -44,6 +45,8 @@ public class StartMenuController : MonoBehaviour {
 	}
 
 	public void Dismiss() {
+		// The leaving menu takes no more pad input.
+		GetComponent<MenuControllerSupport>().enabled = false;
 		playButton.SetActive(false);
 		foreach (SlideInGUIItem item in menuItems) {
 			item.SlideOut();

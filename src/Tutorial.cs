@@ -12,7 +12,7 @@ public class Tutorial : Slice
 	const int minObstacles = 10, maxObstacles = 10;
 	
 	/// <summary>
-	/// Prefabs indexed by position. Indices 1 to 5 are used here, so the array must hold at least 6
+	/// Prefabs indexed by position. Indices 0 to 5 are used here, so the array must hold at least 6
 	/// entries.
 	/// </summary>
 	public UnityEngine.Object[] triggers;
@@ -37,8 +37,8 @@ public class Tutorial : Slice
 	}
 	
 	/// <summary>
-	/// Index -1 only opens the path, index 0 places special obstacles, and later rows fence columns
-	/// 4 and 6. Rows below -1 only get the interior.
+	/// Index -1 only opens the path, index 0 places special obstacles and the hop hint's trigger on
+	/// the start cell, and later rows fence columns 4 and 6. Rows below -1 only get the interior.
 	/// </summary>
 	public static Slice CreateCenterPath(int index)
 	{
@@ -64,6 +64,9 @@ public class Tutorial : Slice
 			{
 				tut.createSpecialObstacle(4, 0, 0, false);
 				tut.createSpecialObstacle(centerPathX+1, 1, 0, false);
+				GameObject sign = GameObject.Instantiate(tut.triggers[0]) as GameObject;
+				sign.transform.position = new Vector3(centerPathX, tut.SurfaceHeight(), index);
+				sign.transform.parent = tut.transform;
 			}
 			tut.traversability[centerPathX] = true;
 		}

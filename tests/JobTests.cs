@@ -154,6 +154,9 @@ public class JobTests {
 		PlaySession s = Game.Start();
 		s.Wait(1.1f);
 		Game.Clear(0, 1, 2, 3);
+		foreach (Pickup other in Object.FindObjectsOfType<Pickup>()) {
+			Object.Destroy(other.gameObject);
+		}
 		s.Click("PlayButton");
 		Game.GivePickup(PrefabFactory.Instance.CreatePickup((int)PickupType.Coin));
 		s.Wait(0.1f);
@@ -225,14 +228,16 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void TheFirstTutorialTriggerShowsItsHint() {
+	public void TheTutorialBeginsWithTheHopHintAndTheNextTriggerSwapsIt() {
 		PlaySession s = Game.Start(tutorial: true);
 		s.Wait(1.1f);
+		Assert.NotNull(Game.Active("HopHint"));
 		Assert.Null(Game.Active("TurnRightHint"));
 		for (int i = 0; i < 3; i++) {
 			s.Tap();
 			s.Wait(0.3f);
 		}
+		Assert.Null(Game.Active("HopHint"));
 		Assert.NotNull(Game.Active("TurnRightHint"));
 		s.Wait(4f);
 		Assert.Null(Game.Active("TurnRightHint"));

@@ -65,9 +65,7 @@ public class MenuTests {
 		s.Click("SettingsButton");
 		s.Click("ControlsButton");
 		s.Click("BiggerButton");
-		Host.SetMousePosition(new Vector3(200f, 300f, 0f));
-		s.Wait(1f / 60f);
-		ExecuteEvents.Execute(Game.Active("ControlsEditor"), new PointerEventData(EventSystem.current), ExecuteEvents.dragHandler);
+		Assert.True(s.Drag("ControlsEditor", 200f, 300f));
 		s.Click("ControlsDoneButton");
 		float scale = ControlsEditor.scale;
 		Assert.Equal(1.1f, scale, 3);
@@ -80,6 +78,38 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void AtTheTitleThePadMovesThroughTheMenuAndHopsOnlyInTheRun() {
+		PlaySession s = Game.Start();
+		s.Wait(2.7f);
+		Game.Clear(0, 1);
+		s.Pad("right");
+		s.Wait(0.3f);
+		Assert.Equal(GameState.MENUS, GameData.gameState);
+		Assert.Equal(new Vector3(5f, 0.5f, 0f), Game.Player.GroundPosition());
+		Assert.Equal("PlayButton", Game.Active("Highlight").transform.parent.name);
+		s.Pad("a");
+		Assert.Equal(GameState.PLAYING, GameData.gameState);
+		s.Pad("up");
+		s.Wait(0.3f);
+		Assert.Equal(1f, Game.Player.GroundPosition().z);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ScrollingThePadToAnUnlockedCharacterChoosesIt() {
+		PlaySession s = Game.Start();
+		GameData.UnlockCharacter(CharacterType.MONEY);
+		s.Wait(2.7f);
+		s.Pad("b");
+		s.Click("CharactersButton");
+		s.Pad("right");
+		s.Pad("down");
+		s.Pad("a");
+		Assert.Equal((int)CharacterType.MONEY, GameData.curCharacter);
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void APadMovesTheHighlightSubmitsAndGoesBack() {
 		PlaySession s = Game.Start();
 		s.Wait(2.7f);
@@ -88,6 +118,8 @@ public class MenuTests {
 		s.Click("SettingsButton");
 		Assert.Equal("SoundButton", Game.Active("Highlight").transform.parent.name);
 		s.Pad("right");
+		Assert.Null(Game.Active("GamePadButtons"));
+		Assert.True(PlayerPrefs.HasKey("seenButtonControls"));
 		Assert.Equal("QualityButton", Game.Active("Highlight").transform.parent.name);
 		s.Pad("a");
 		Assert.Equal(1, GameData.lowQualityMode);

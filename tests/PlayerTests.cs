@@ -28,10 +28,10 @@ public class PlayerTests {
 		PlaySession s = Game.Start();
 		s.Wait(1.1f);
 		Water water = Game.AdvanceTo<Water>();
-		Game.Clear(water.Index() - 1);
+		Game.Clear(water.Index() - 2, water.Index() - 1);
 		Game.Teleport(5f, water.Index() - 1);
 		s.Wait(0.1f);
-		Game.Until(s, () => water.FloaterAt(4f) == null && water.FloaterAt(5f) == null && water.FloaterAt(6f) == null);
+		Game.Until(s, () => water.FloaterAt(5f) == null);
 		s.Tap();
 		s.Wait(0.3f);
 		Assert.True(Game.Player.ShouldDrown());

@@ -30,9 +30,9 @@ public class WeaponTests {
 	}
 
 	[Fact]
-	public void AnRpgBlastKillsTheZombiesAroundItsImpact() {
+	public void AnRpgBlastKillsTheZombiesAroundItsImpactButSparesThePlayerBesideIt() {
 		PlaySession s = Armed(WeaponType.RPG);
-		Zombie[] zombies = { Game.ZombieAt(4, 5), Game.ZombieAt(5, 5), Game.ZombieAt(6, 5) };
+		Zombie[] zombies = { Game.ZombieAt(4, 1), Game.ZombieAt(5, 1), Game.ZombieAt(6, 1) };
 		FireUntil(s, () => zombies[0] == null && zombies[1] == null && zombies[2] == null);
 		Assert.All(zombies, z => Assert.True(z == null));
 		Assert.Equal(1, Achievement("kaboomAchievement"));
@@ -45,8 +45,8 @@ public class WeaponTests {
 	[Fact]
 	public void AShotgunBlastKillingTwoUnlocksTwofer() {
 		PlaySession s = Armed(WeaponType.Shotgun);
-		Zombie left = Game.ZombieAt(4, 5);
-		Zombie right = Game.ZombieAt(6, 5);
+		Zombie left = Game.ZombieAt(5, 4);
+		Zombie right = Game.ZombieAt(6, 4);
 		left.Damage(1, left.transform.position, Vector3.zero, DestructionEffect.None);
 		right.Damage(1, right.transform.position, Vector3.zero, DestructionEffect.None);
 		FireUntil(s, () => left == null || right == null);
@@ -56,16 +56,17 @@ public class WeaponTests {
 	}
 
 	[Fact]
-	public void LightningChainsToNearbyZombiesAndRecordsTheirKills() {
+	public void LightningChainsToNearbyZombiesAndRecordsEachKillOnce() {
 		PlaySession s = Armed(WeaponType.Lightning);
 		Zombie hit = Game.ZombieAt(5, 4);
 		Zombie near = Game.ZombieAt(3, 4);
+		Zombie behind = Game.ZombieAt(5, 6);
 		Zombie far = Game.ZombieAt(0, 4);
 		FireUntil(s, () => hit == null);
 		s.Wait(0.5f);
-		Assert.True(hit == null && near == null);
+		Assert.True(hit == null && near == null && behind == null);
 		Assert.False(far == null);
-		Assert.Equal(2, GameData.GetKills(WeaponType.Lightning));
+		Assert.Equal(3, GameData.GetKills(WeaponType.Lightning));
 		Game.NoErrors();
 	}
 

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -130,6 +131,38 @@ public class WorldTests {
 		WaitForDeath(s, shocked);
 		Assert.NotNull(Object.FindObjectOfType<ZombieShockEffect>());
 		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ALaterStartsStartRowHoldsNoZombie() {
+		PlaySession s = Game.Start(seed: 6);
+		s.Wait(0.1f);
+		for (int x = 0; x < 10; x++) {
+			Assert.True(Game.Row(0).EnemyAt(x) == null);
+		}
+		Game.NoErrors();
+	}
+
+	/// <summary>
+	/// A pole built during a frame, as the map builds its rows, switches its shock box off in its
+	/// Start before physics reaches it.
+	/// </summary>
+	[Fact]
+	public void APoleBuiltDuringAFrameShocksNoZombieBeforeItsStart() {
+		PlaySession s = Game.Start();
+		s.Wait(1.1f);
+		Game.Clear(3, 4);
+		Zombie zombie = Game.ZombieAt(5, 3);
+		Game.Player.StartCoroutine(PoleNextFrame(new Vector3(5f, 0.5f, 4f)));
+		s.Wait(2f / 60f);
+		Assert.NotNull(Object.FindObjectOfType<Pole>());
+		Assert.False(zombie == null);
+		Game.NoErrors();
+	}
+
+	static IEnumerator PoleNextFrame(Vector3 at) {
+		yield return null;
+		PrefabFactory.Instance.CreatePole(0).transform.position = at;
 	}
 
 	static void WaitForDeath(PlaySession s, Zombie zombie) {

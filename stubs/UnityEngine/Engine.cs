@@ -205,24 +205,30 @@ namespace UnityEngine {
 
 		internal static void RunFrame() {
 			LoadPendingLevel();
-			MonoBehaviour[] snapshot = behaviours.ToArray();
-			foreach (MonoBehaviour mb in snapshot) {
-				if (!mb.started && Runs(mb)) {
-					mb.started = true;
-					Invoke(mb, "Start", null);
-				}
-			}
-			foreach (MonoBehaviour mb in snapshot) {
-				if (mb.started && Runs(mb)) {
+			RunStarts();
+			// What this frame's Updates switch on gets its first Update in the next frame.
+			foreach (MonoBehaviour mb in behaviours.FindAll(b => b.started && Runs(b))) {
+				if (Runs(mb)) {
 					Invoke(mb, "Update", null);
 				}
 			}
 			RunCoroutines();
+			// What this frame created starts before any physics message reaches it.
+			RunStarts();
 			Physics.Simulate();
 			ProcessDestroys();
 			behaviours.RemoveAll(mb => mb.destroyed);
 			colliders.RemoveAll(c => c.destroyed);
 			LoadPendingLevel();
+		}
+
+		static void RunStarts() {
+			foreach (MonoBehaviour mb in behaviours.ToArray()) {
+				if (!mb.started && Runs(mb)) {
+					mb.started = true;
+					Invoke(mb, "Start", null);
+				}
+			}
 		}
 
 		static bool Runs(MonoBehaviour mb) {
