@@ -9,7 +9,6 @@ using UnityEngine;
 /// </summary>
 public static class GameData {
 	public static class OnOff {
-		public const int Off = 0;
 		public const int On = 1;
 	}
 

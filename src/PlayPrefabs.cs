@@ -51,7 +51,7 @@ public static class PlayPrefabs {
 		slices[4] = slice<Graveyard>("GraveyardFence", fences, weighted(grave, 1), weighted(tree, 2, grave, 1));
 		slices[(int)SliceType.WATER] = slice<Water>("Water", null, weighted(), trees);
 		slices[6] = slice<Town>("TownEntrance", oneFence, weighted(bin, 1), weighted(house, 1));
-		slices[PrefabList.TESLA] = tesla("Tesla", fences, walls, wall, machine, true);
+		slices[PrefabList.TESLA] = tesla("Tesla", fences, walls, wall, machine);
 		slices[8] = slice<Town>("GasStation", oneFence, weighted(barrel, 2, bin, 1), weighted(house, 1));
 		slices[9] = slice<Town>("TownBlank", oneFence, weighted(bin, 1), weighted(house, 1));
 		slices[10] = slice<Poles>("TownPoles", oneFence, weighted(bin, 1), weighted(house, 1));
@@ -61,7 +61,7 @@ public static class PlayPrefabs {
 		slices[14] = slice<Town>("Hydrant", oneFence, new ProbabilisticPrefab[] { pp(hydrant, 2, true), pp(bin, 1, false) }, weighted(house, 1));
 		slices[15] = slice<Town>("StreetLights", oneFence, weighted(streetLight, 1), weighted(house, 1));
 		slices[16] = slice<Park>("ParkBuffer", oneFence, weighted(bench, 1, tree, 1), trees);
-		slices[PrefabList.TESLA_BLANK] = tesla("TeslaBlank", fences, walls, wall, machine, false);
+		slices[PrefabList.TESLA_BLANK] = tesla("TeslaBlank", fences, walls, wall, machine);
 		slices[18] = tutorial(fences, walls, weighted(tree, 3, rock, 1), trees);
 		slices[PrefabList.ROAD] = road(weighted(parkedCar, 1));
 		slices[PrefabList.PRISON] = slice<Prison>("Prison", walls, weighted(bunk, 2, machine, 1), weighted(wall, 1));
@@ -169,11 +169,9 @@ public static class PlayPrefabs {
 		return o;
 	}
 
-	private static GameObject tesla(string name, GameObject[] fences, GameObject[] walls, GameObject wall, GameObject machine, bool tiles) {
+	private static GameObject tesla(string name, GameObject[] fences, GameObject[] walls, GameObject wall, GameObject machine) {
 		GameObject o = slice<Tesla>(name, fences, weighted(machine, 1), weighted(wall, 1));
 		Tesla t = o.GetComponent<Tesla>();
-		t.hasTiles = tiles;
-		t.tileMat = new Material();
 		t.specialPrefabs = new Object[] { obstacle("DynamicWall", Piercing.Metal) };
 		t.doors = new GameObject[] { prop("EntranceDoorLeft"), prop("EntranceDoorRight"), prop("ExitDoorLeft"), prop("ExitDoorRight") };
 		t.roofPieces = new GameObject[] { prop("RoofFront"), prop("Roof"), prop("RoofBack") };
@@ -216,7 +214,7 @@ public static class PlayPrefabs {
 	/// turns to its way) with a kinematic Rigidbody.
 	/// </summary>
 	private static GameObject car<T>(string name, bool burning) where T : Car {
-		GameObject o = make(name, typeof(T), typeof(AudioSource));
+		GameObject o = make(name, typeof(T));
 		o.GetComponent<T>().burning = burning;
 		PlayScene.Box(o, new Vector3(0.8f, 1f, 1.8f), new Vector3(0f, 0.5f, 0f), true);
 		PlayScene.Kinematic(o);
@@ -244,7 +242,7 @@ public static class PlayPrefabs {
 	}
 
 	private static GameObject log(int length) {
-		GameObject o = make("Log" + length, typeof(Log), typeof(AudioSource));
+		GameObject o = make("Log" + length, typeof(Log));
 		o.transform.localScale = new Vector3(length, 0.2f, 0.8f);
 		return o;
 	}
@@ -313,13 +311,11 @@ public static class PlayPrefabs {
 		w.weaponType = type;
 		w.period = period;
 		w.ammo = ammo;
-		w.damage = 1;
 		GameObject model = make(name + "Model", typeof(PlayerWeaponModel), typeof(Rigidbody), typeof(BoxCollider));
 		PlayerWeaponModel m = model.GetComponent<PlayerWeaponModel>();
 		m.startAsleep = true;
 		m.muzzleTransform = PlayScene.Child(model, "Muzzle", new Vector3(0f, 0f, 0.5f)).transform;
 		m.effectParticles = new ParticleFix[] { particles(model, "Effect") };
-		model.layer = 0;
 		w.playerWeaponObject = model;
 		return w;
 	}
@@ -387,7 +383,6 @@ public static class PlayPrefabs {
 		o.layer = PlayScene.ProjectileLayer;
 		T p = o.GetComponent<T>();
 		p.speed = speed;
-		p.timeToLive = 3f;
 		PlayScene.Box(o, size, Vector3.zero, false);
 		return p;
 	}
@@ -418,7 +413,6 @@ public static class PlayPrefabs {
 
 	private static GameObject bolt() {
 		CrossbowBolt b = projectile<CrossbowBolt>("Bolt", 15f, new Vector3(0.1f, 0.1f, 0.5f));
-		b.damage = 3;
 		PlayScene.Child(b.gameObject, "Trail", Vector3.zero, typeof(TrailRenderer));
 		return b.gameObject;
 	}
@@ -446,7 +440,7 @@ public static class PlayPrefabs {
 	/// body and head are sleeping gibs.
 	/// </summary>
 	private static GameObject zombie() {
-		GameObject o = make("Zombie", typeof(Zombie), typeof(AudioSource), typeof(Animation));
+		GameObject o = make("Zombie", typeof(Zombie), typeof(Animation));
 		o.layer = PlayScene.EnemyLayer;
 		Zombie z = o.GetComponent<Zombie>();
 		PlayScene.Box(o, new Vector3(0.6f, 1.4f, 0.6f), new Vector3(0f, 0.7f, 0f), false);
@@ -498,7 +492,7 @@ public static class PlayPrefabs {
 	}
 
 	private static GameObject glow() {
-		return make("GlowEffect", typeof(GlowEffect), typeof(Light));
+		return make("GlowEffect", typeof(GlowEffect));
 	}
 
 	/// <summary>
@@ -514,7 +508,6 @@ public static class PlayPrefabs {
 
 	private static GameObject swing() {
 		GameObject o = obstacle("Swing", Piercing.Wood);
-		o.AddComponent<AudioSource>();
 		o.AddComponent<SwingCreaker>();
 		return o;
 	}

@@ -40,8 +40,7 @@ public static class PlayScene {
 		for (int i = 0; i < Enum.GetValues(typeof(SoundType)).Length; i++) {
 			sounds.GetComponent<SoundsManager>().sounds[i] = new AudioClip();
 		}
-		GameObject sun = Make("Sun", null, typeof(Light), typeof(ShadowDisabler));
-		sun.transform.rotation = Quaternion.Euler(50f, -30f, 0f);
+		Make("Sun", null, typeof(Light), typeof(ShadowDisabler));
 		// Scenery that only the high quality mode keeps, and its cheap stand-in for the low one.
 		Make("Fog", null, typeof(DeleteInLowQualityMode));
 		Make("FlatBackdrop", null, typeof(DeleteInHighQualityMode));

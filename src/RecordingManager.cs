@@ -34,8 +34,6 @@ public class RecordingManager : MonoBehaviour {
 	}
 
 	public void ShareScreenshot(ShareType shareType) {
-		DeathCamera deathCamera = DeathCamera.Instance;
-		deathCamera.TakeScreenshot();
-		AndroidSocialGate.StartShareIntent(shareCaption, "I scored " + GameData.GetScore() + "!", deathCamera.camera.targetTexture);
+		AndroidSocialGate.StartShareIntent(shareCaption, "I scored " + GameData.GetScore() + "!", DeathCamera.Instance.camera.targetTexture);
 	}
 }

@@ -12,14 +12,9 @@ public class SettingsMenuController : MonoBehaviour {
 	public GameObject signOutButton;
 
 	public void Open() {
-		refresh();
 	}
 
 	void Update() {
-		refresh();
-	}
-
-	private void refresh() {
 		soundText.text = GameData.soundOff == 1 ? "Sound: off" : "Sound: on";
 		qualityText.text = GameData.lowQualityMode == 1 ? "Quality: low" : "Quality: high";
 		bool connected = GameServiceManager.Instance.IsConnected();
@@ -30,7 +25,6 @@ public class SettingsMenuController : MonoBehaviour {
 	public void ToggleSound() {
 		GameData.soundOff = 1 - GameData.soundOff;
 		AudioListener.volume = GameData.soundOff == 1 ? 0 : 1;
-		refresh();
 	}
 
 	/// <summary>
@@ -38,7 +32,6 @@ public class SettingsMenuController : MonoBehaviour {
 	/// </summary>
 	public void ToggleQuality() {
 		GameData.lowQualityMode = 1 - GameData.lowQualityMode;
-		refresh();
 	}
 
 	public void SignIn() {

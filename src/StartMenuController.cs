@@ -14,12 +14,10 @@ public class StartMenuController : MonoBehaviour {
 	public float introTime = 1.5f;
 
 	public void Run() {
-		Debug.Log("Title menu");
 		show();
 	}
 
 	public void RunWithIntro() {
-		Debug.Log("Title menu, after its intro");
 		StartCoroutine(playIntro());
 	}
 

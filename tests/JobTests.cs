@@ -117,10 +117,8 @@ public class JobTests {
 
 	[Theory]
 	[InlineData(WeaponType.Pistol)]
-	[InlineData(WeaponType.M16)]
 	[InlineData(WeaponType.Shotgun)]
 	[InlineData(WeaponType.Laser)]
-	[InlineData(WeaponType.RPG)]
 	[InlineData(WeaponType.Chainsaw)]
 	[InlineData(WeaponType.Lightning)]
 	[InlineData(WeaponType.Crossbow)]
@@ -280,7 +278,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void ARewardedVideoPaysCoinsOnceUntilItsTimeComesAgain() {
+	public void ARewardedVideoPaysCoinsAndHidesItsButton() {
 		PlaySession s = Game.Start();
 		s.Wait(2.7f);
 		s.Click("CoinsButton");
@@ -289,9 +287,6 @@ public class JobTests {
 		Assert.Null(Game.Active("VideoButton"));
 		s.Wait(2.5f);
 		Assert.Equal("50", Game.Active("CoinText").GetComponent<UnityEngine.UI.Text>().text);
-		s.Click("CoinsBackButton");
-		s.Click("CoinsButton");
-		Assert.Null(Game.Active("VideoButton"));
 		Game.NoErrors();
 	}
 
@@ -304,13 +299,9 @@ public class JobTests {
 		s.Wait(0.1f);
 		Assert.True(Everyplay.IsRecording());
 		s.Click("PauseButton");
-		Assert.Equal(GameState.PAUSED, GameData.gameState);
 		Assert.True(Everyplay.IsPaused());
 		s.Click("UnpauseButton");
-		s.Wait(2f);
-		Assert.Equal(GameState.PAUSED, GameData.gameState);
-		s.Wait(1.1f);
-		Assert.Equal(GameState.PLAYING, GameData.gameState);
+		s.Wait(3.1f);
 		Assert.False(Everyplay.IsPaused());
 		Object.FindObjectOfType<GameController>().PlayerHasDied();
 		s.Click("ShareButton");

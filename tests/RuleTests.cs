@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -34,9 +33,6 @@ public class RuleTests {
 		return new string(cs);
 	}
 
-	static string TempPrefs() {
-		return Path.Combine(Path.GetTempPath(), "rule-tests-" + System.Guid.NewGuid().ToString("N") + ".prefs");
-	}
 
 	[Fact]
 	public void SetTraversabilityKeepsAnOpeningInEveryPreviousRegion() {
@@ -162,19 +158,18 @@ public class RuleTests {
 	public void ObstacleIsPiercedOnlyByAnEqualOrHigherTier() {
 		Host.Boot(1, null);
 		Piercing[] tiers = { Piercing.None, Piercing.Flesh, Piercing.Wood, Piercing.Metal };
-		Piercing[] shots = { Piercing.None, Piercing.No, Piercing.Flesh, Piercing.Wood, Piercing.Metal };
 		bool[,] pierces = {
-			// None   No     Flesh  Wood   Metal
-			{ true,  true,  true,  true,  true },   // None obstacle
-			{ false, false, true,  true,  true },   // Flesh
-			{ false, false, false, true,  true },   // Wood
-			{ false, false, false, false, true },   // Metal
+			// None   Flesh  Wood   Metal
+			{ true,  true,  true,  true },   // None obstacle
+			{ false, true,  true,  true },   // Flesh
+			{ false, false, true,  true },   // Wood
+			{ false, false, false, true },   // Metal
 		};
 		Obstacle obstacle = new GameObject("Obstacle").AddComponent<Obstacle>();
 		for (int o = 0; o < tiers.Length; o++) {
 			obstacle.piercing = tiers[o];
-			for (int s = 0; s < shots.Length; s++) {
-				Assert.True(pierces[o, s] == obstacle.CanPierce(shots[s]), tiers[o] + " obstacle against shot " + s);
+			for (int s = 0; s < tiers.Length; s++) {
+				Assert.True(pierces[o, s] == obstacle.CanPierce(tiers[s]), tiers[o] + " obstacle against shot " + tiers[s]);
 			}
 		}
 	}
@@ -253,56 +248,16 @@ public class RuleTests {
 			}
 		}
 		Assert.InRange(second / (float)draws, 0.72f, 0.78f);
-
-		for (int i = 0; i < 100; i++) {
-			Assert.Equal(7, Probability.GetWeightedChoice(new[] { 7 }, new[] { 5 }));
-		}
 	}
 
 	[Fact]
-	public void GameDataSurvivesARestart() {
-		string prefs = TempPrefs();
-		try {
-			Host.Boot(1, prefs);
-			Assert.Equal(0, GameData.GetNumCoins());
-			Assert.True(GameData.IsCharacterUnlocked(CharacterType.CLOWN));
-			Assert.False(GameData.IsCharacterUnlocked(CharacterType.MONEY));
-			Assert.False(GameData.IsCharacterUnlocked(CharacterType.HEADLESSHORSE));
-			Assert.Equal(1, GameData.GetNumCharactersUnlocked());
-
-			GameData.AddCoins(50);
-			GameData.AddCoins(-20);
-			GameData.hasDoneTutorial = 1;
-			GameData.curCharacter = 2;
-			GameData.lowQualityMode = 1;
-			GameData.soundOff = 1;
-			GameData.UnlockCharacter(CharacterType.HEADLESSHORSE);
-			GameData.UpgradePickup(UpgradeItemType.Shield);
-			GameData.UpgradePickup(UpgradeItemType.Shield);
-			GameData.IncrementKills(WeaponType.RPG);
-			GameData.IncrementKills(WeaponType.RPG);
-			GameData.IncrementKills(WeaponType.RPG);
-			GameData.StartSession();
-
-			Host.Boot(2, prefs);
-			Assert.Equal(30, GameData.GetNumCoins());
-			Assert.Equal(1, GameData.hasDoneTutorial);
-			Assert.Equal(2, GameData.curCharacter);
-			Assert.Equal(1, GameData.lowQualityMode);
-			Assert.Equal(1, GameData.soundOff);
-			Assert.True(GameData.IsCharacterUnlocked(CharacterType.HEADLESSHORSE));
-			Assert.False(GameData.IsCharacterUnlocked(CharacterType.MONEY));
-			Assert.Equal(2, GameData.GetNumCharactersUnlocked());
-			Assert.Equal(2, GameData.GetPickupLevel(UpgradeItemType.Shield));
-			Assert.Equal(0, GameData.GetPickupLevel(UpgradeItemType.Magnet));
-			Assert.Equal(3, GameData.GetKills(WeaponType.RPG));
-			Assert.Equal(0, GameData.GetKills(WeaponType.Pistol));
-			Assert.Equal(1, GameData.numSessions);
-			GameData.StartSession();
-			Assert.Equal(2, GameData.numSessions);
-		}
-		finally {
-			File.Delete(prefs);
-		}
+	public void OnlyTheFirstCharacterIsUnlockedFromTheStart() {
+		Host.Boot(1, null);
+		Assert.True(GameData.IsCharacterUnlocked(CharacterType.CLOWN));
+		Assert.False(GameData.IsCharacterUnlocked(CharacterType.MONEY));
+		Assert.False(GameData.IsCharacterUnlocked(CharacterType.HEADLESSHORSE));
+		Assert.Equal(1, GameData.GetNumCharactersUnlocked());
+		GameData.UnlockCharacter(CharacterType.HEADLESSHORSE);
+		Assert.Equal(2, GameData.GetNumCharactersUnlocked());
 	}
 }

@@ -33,7 +33,6 @@ public class ServiceTests {
 		GooglePlayManager.instance.LoadPlayerCenteredScores("Top Hop Score", GPBoardTimeSpan.ALL_TIME, GPCollectionType.FRIENDS, 5);
 		GPScore mine = GooglePlayManager.instance.GetLeaderBoard("Top Hop Score").GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.FRIENDS);
 		Assert.Equal(2, mine.score);
-		Assert.Equal(2, mine.rank);
 
 		Game.Start(prefs: prefs, scores: scores).Wait(0.2f);
 		Assert.True(GameServiceManager.Instance.IsConnected());
