@@ -6,12 +6,11 @@ using UnityEngine;
 
 namespace ChartboostSDK {
 	public enum CBImpressionError {
-		Internal,
 		NoAdFound
 	}
 
 	public sealed class CBLocation {
-		public static readonly CBLocation LevelComplete = new CBLocation("Level Complete");
+		public static readonly CBLocation LevelComplete = new CBLocation("Death");
 
 		private readonly string locationName;
 

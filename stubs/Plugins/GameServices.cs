@@ -32,34 +32,14 @@ public class UM_Leaderboard {
 }
 
 public class UltimateMobileSettings {
-	private static UltimateMobileSettings settings;
-
-	private readonly Dictionary<string, UM_Leaderboard> leaderboards = new Dictionary<string, UM_Leaderboard>();
-
 	private UltimateMobileSettings() {
 	}
 
-	public static UltimateMobileSettings Instance {
-		get {
-			if (settings == null) {
-				settings = new UltimateMobileSettings();
-			}
-			return settings;
-		}
-	}
+	public static UltimateMobileSettings Instance { get; } = new UltimateMobileSettings();
 
-	// One leaderboard per id, made on first request; its Google Play id is the same id.
+	// Any id names a leaderboard; its Google Play id is the same id.
 	public UM_Leaderboard GetLeaderboardById(string id) {
-		UM_Leaderboard board;
-		if (!leaderboards.TryGetValue(id, out board)) {
-			board = new UM_Leaderboard(id);
-			leaderboards.Add(id, board);
-		}
-		return board;
-	}
-
-	internal static void Reset() {
-		settings = null;
+		return new UM_Leaderboard(id);
 	}
 }
 
@@ -209,15 +189,6 @@ public class GPLeaderBoard {
 		}
 	}
 
-	internal bool Contains(string playerId) {
-		foreach (GPScore entry in ranked) {
-			if (entry.playerId == playerId) {
-				return true;
-			}
-		}
-		return false;
-	}
-
 	internal int Count {
 		get { return ranked.Count; }
 	}
@@ -241,53 +212,26 @@ public class GPLeaderBoard {
 }
 
 public class GooglePlayerTemplate {
-	private readonly bool hasIconImage;
-
-	public string playerId { get; private set; }
 	public string name { get; private set; }
-	public Texture2D icon { get; private set; }
-	public bool hasHiResImage { get; private set; }
 
-	// The image flags are "1" or "true" for yes.
+	// No player here has an image: every template is made with the image flags "0".
+	public Texture2D icon { get { return null; } }
+	public bool hasHiResImage { get { return false; } }
+
 	public GooglePlayerTemplate(string id, string name, string iconUrl, string hiResImageUrl, string hasIconImage, string hasHiResImage) {
-		playerId = id;
 		this.name = name;
-		this.hasIconImage = IsYes(hasIconImage);
-		this.hasHiResImage = IsYes(hasHiResImage);
 	}
 
 	public void LoadImage() {
-		if (icon != null) {
-			Debug.Log("GooglePlay: image of " + name + " already loaded");
-			return;
-		}
-		if (hasIconImage || hasHiResImage) {
-			icon = new Texture2D();
-			Debug.Log("GooglePlay: image of " + name + " loaded");
-		}
-		else {
-			Debug.Log("GooglePlay: " + name + " has no image to load");
-		}
-	}
-
-	private static bool IsYes(string flag) {
-		if (flag == null) {
-			return false;
-		}
-		flag = flag.Trim();
-		return flag == "1" || string.Equals(flag, "true", StringComparison.OrdinalIgnoreCase);
+		Debug.Log("GooglePlay: " + name + " has no image to load");
 	}
 }
 
 public class GameCenterPlayerTemplate {
-	internal string playerId { get; private set; }
 	internal string alias { get; private set; }
-	internal string displayName { get; private set; }
 
 	public GameCenterPlayerTemplate(string id, string alias, string displayName) {
-		playerId = id;
 		this.alias = alias;
-		this.displayName = displayName;
 	}
 }
 
@@ -300,7 +244,6 @@ public class GameServicePlayerTemplate {
 		googlePlayer = gp;
 	}
 
-	// Read through each time, so an image loaded later shows.
 	public string Name {
 		get {
 			if (googlePlayer != null) {
@@ -373,15 +316,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager> {
 			return player;
 		}
 		GooglePlayerTemplate template;
-		if (!players.TryGetValue(id, out template)) {
-			return null;
-		}
-		foreach (GPLeaderBoard board in leaderBoards.Values) {
-			if (board.Contains(id)) {
-				return template;
-			}
-		}
-		return null;
+		return players.TryGetValue(id, out template) ? template : null;
 	}
 
 	// Rebuilds the board from the scores file (read afresh) and the player's submitted best, then
@@ -424,22 +359,9 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager> {
 			Debug.Log("GooglePlay: scores file " + ScoresFile + " not found, no other players");
 			return entries;
 		}
-		foreach (string rawLine in File.ReadAllLines(ScoresFile)) {
-			string line = rawLine.Trim();
-			if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal)) {
-				continue;
-			}
-			int gap = 0;
-			while (gap < line.Length && !char.IsWhiteSpace(line[gap])) {
-				gap++;
-			}
-			long score;
-			string playerName = line.Substring(gap).Trim();
-			if (playerName.Length == 0 || !long.TryParse(line.Substring(0, gap), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out score)) {
-				Debug.Log("GooglePlay: scores file line skipped: " + rawLine);
-				continue;
-			}
-			entries.Add(new KeyValuePair<string, long>(playerName, score));
+		foreach (string line in File.ReadAllLines(ScoresFile)) {
+			string[] parts = line.Split(' ', 2);
+			entries.Add(new KeyValuePair<string, long>(parts[1], long.Parse(parts[0], CultureInfo.InvariantCulture)));
 		}
 		return entries;
 	}

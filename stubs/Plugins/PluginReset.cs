@@ -13,7 +13,6 @@ namespace UnityEngine {
 			global::SA_Singleton<global::ImmersiveMode>.Reset();
 			global::SA_Singleton<global::AndroidNotificationManager>.Reset();
 			global::AndroidSocialGate.Reset();
-			global::UltimateMobileSettings.Reset();
 			global::UM_GameServiceManager.Reset();
 			global::GooglePlayManager.Reset();
 		}

@@ -5,7 +5,6 @@ using System;
 namespace UnityEngine.Advertisements {
 	public enum ShowResult {
 		Failed,
-		Skipped,
 		Finished
 	}
 

@@ -10,8 +10,6 @@ namespace UnityEngine {
 
 	public sealed class AudioSource : Behaviour {
 		AudioClip clipField;
-		float volumeField = 1f;
-		float pitchField = 1f;
 		bool playing;
 
 		public AudioClip clip {
@@ -19,15 +17,8 @@ namespace UnityEngine {
 			set { clipField = value; }
 		}
 
-		public float volume {
-			get { return volumeField; }
-			set { volumeField = value; }
-		}
-
-		public float pitch {
-			get { return pitchField; }
-			set { pitchField = value; }
-		}
+		public float volume { get; set; } = 1f;
+		public float pitch { get; set; } = 1f;
 
 		public bool isPlaying { get { return playing; } }
 

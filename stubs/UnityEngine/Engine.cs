@@ -505,7 +505,7 @@ namespace UnityEngine {
 
 		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation) {
 			if (original == null) {
-				throw new ArgumentException("The Object you want to instantiate is null.");
+				throw new ArgumentException("Instantiate of a null object");
 			}
 			Component comp = original as Component;
 			GameObject source = comp != null ? comp.go : original as GameObject;

@@ -89,17 +89,13 @@ namespace UnityEngine {
 		}
 
 		public T[] GetComponentsInChildren<T>() where T : Component {
-			return GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component {
 			List<T> found = new List<T>();
-			CollectInChildren(typeof(T), includeInactive, found);
+			CollectInChildren(typeof(T), found);
 			return found.ToArray();
 		}
 
-		internal void CollectInChildren<T>(Type type, bool includeInactive, List<T> found) {
-			if (!includeInactive && !activeInHierarchy) {
+		internal void CollectInChildren<T>(Type type, List<T> found) {
+			if (!activeInHierarchy) {
 				return;
 			}
 			foreach (Component c in components) {
@@ -108,7 +104,7 @@ namespace UnityEngine {
 				}
 			}
 			foreach (Transform child in transformField.children) {
-				child.go.CollectInChildren(type, includeInactive, found);
+				child.go.CollectInChildren(type, found);
 			}
 		}
 

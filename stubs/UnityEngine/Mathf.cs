@@ -6,7 +6,6 @@ namespace UnityEngine {
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Epsilon = float.Epsilon;
 
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
@@ -109,11 +108,11 @@ namespace UnityEngine {
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
+		public static Color yellow { get { return new Color(1f, 1f, 0f, 1f); } }
 
 		public static bool operator ==(Color x, Color y) {
 			float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a;
-			return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
+			return dr * dr + dg * dg + db * db + da * da < 1e-9f;
 		}
 
 		public static bool operator !=(Color x, Color y) {
@@ -125,7 +124,7 @@ namespace UnityEngine {
 		}
 
 		public override int GetHashCode() {
-			return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
+			return HashCode.Combine(r, g, b, a);
 		}
 	}
 

@@ -8,17 +8,13 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public class Collider : Component {
 		bool enabledField = true;
-		bool isTriggerField;
 
 		public bool enabled {
 			get { return enabledField; }
 			set { enabledField = value; }
 		}
 
-		public bool isTrigger {
-			get { return isTriggerField; }
-			set { isTriggerField = value; }
-		}
+		public bool isTrigger { get; set; }
 
 		/// <summary>The Rigidbody on this object or the nearest one above it.</summary>
 		public Rigidbody attachedRigidbody {
@@ -81,24 +77,9 @@ namespace UnityEngine {
 	}
 
 	public sealed class Rigidbody : Component {
-		bool isKinematicField;
-		bool useGravityField = true;
-		bool detectCollisionsField = true;
-
-		public bool isKinematic {
-			get { return isKinematicField; }
-			set { isKinematicField = value; }
-		}
-
-		public bool useGravity {
-			get { return useGravityField; }
-			set { useGravityField = value; }
-		}
-
-		public bool detectCollisions {
-			get { return detectCollisionsField; }
-			set { detectCollisionsField = value; }
-		}
+		public bool isKinematic { get; set; }
+		public bool useGravity { get; set; } = true;
+		public bool detectCollisions { get; set; } = true;
 
 		public Vector3 worldCenterOfMass { get { return transform.position; } }
 
@@ -120,7 +101,6 @@ namespace UnityEngine {
 
 	public class Collision {
 		public Collider collider { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public struct RaycastHit {

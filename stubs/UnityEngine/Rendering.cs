@@ -1,5 +1,5 @@
 // Stand-in for Unity's rendering and effect components: nothing is drawn; each keeps the state the
-// game sets and reads back (enabled flags, colours, materials, line points, texts, particles and
+// game sets and reads back (enabled flags, colours, materials, texts, particles and
 // animation clips).
 using System;
 using System.Collections.Generic;
@@ -38,14 +38,10 @@ namespace UnityEngine {
 	}
 
 	public class Renderer : Component {
-		bool enabledField = true;
 		Material sharedMaterialField;
 		[NonSerialized] Material ownMaterial;
 
-		public bool enabled {
-			get { return enabledField; }
-			set { enabledField = value; }
-		}
+		public bool enabled { get; set; } = true;
 
 		/// <summary>
 		/// This renderer's own copy of its material, made on first use, so changing it leaves the
@@ -67,25 +63,13 @@ namespace UnityEngine {
 	}
 
 	public sealed class LineRenderer : Renderer {
-		Vector3[] positions = new Vector3[2];
-		Color startColor = Color.white;
-		Color endColor = Color.white;
-
 		public void SetVertexCount(int count) {
-			Array.Resize(ref positions, count);
 		}
 
 		public void SetPosition(int index, Vector3 position) {
-			if (index < 0 || index >= positions.Length) {
-				Debug.Log("LineRenderer.SetPosition index out of bounds: " + index);
-				return;
-			}
-			positions[index] = position;
 		}
 
 		public void SetColors(Color start, Color end) {
-			startColor = start;
-			endColor = end;
 		}
 	}
 
@@ -97,19 +81,8 @@ namespace UnityEngine {
 	}
 
 	public sealed class Camera : Behaviour {
-		float orthographicSizeField = 5f;
-		float aspectField = 1f;
-
-		public float orthographicSize {
-			get { return orthographicSizeField; }
-			set { orthographicSizeField = value; }
-		}
-
-		public float aspect {
-			get { return aspectField; }
-			set { aspectField = value; }
-		}
-
+		public float orthographicSize { get; set; } = 5f;
+		public float aspect { get; set; } = 1f;
 		public RenderTexture targetTexture { get; set; }
 
 		/// <summary>Draws nothing.</summary>
@@ -119,17 +92,11 @@ namespace UnityEngine {
 
 	public enum LightShadows {
 		None,
-		Hard,
 		Soft
 	}
 
 	public sealed class Light : Behaviour {
-		LightShadows shadowsField = LightShadows.Soft;
-
-		public LightShadows shadows {
-			get { return shadowsField; }
-			set { shadowsField = value; }
-		}
+		public LightShadows shadows { get; set; } = LightShadows.Soft;
 	}
 
 	public sealed class ParticleSystem : Component {
@@ -163,9 +130,7 @@ namespace UnityEngine {
 	}
 
 	public enum WrapMode {
-		Default,
-		Once,
-		Loop
+		Once
 	}
 
 	public sealed class AnimationClip : Object {
@@ -187,7 +152,6 @@ namespace UnityEngine {
 		public void AddClip(AnimationClip clip, string newName) {
 			AnimationState state = new AnimationState();
 			state.name = newName;
-			state.wrapMode = WrapMode.Loop;
 			states.Add(state);
 		}
 
@@ -199,6 +163,5 @@ namespace UnityEngine {
 	}
 
 	public interface ICanvasRaycastFilter {
-		bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
 	}
 }

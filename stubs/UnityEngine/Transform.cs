@@ -16,11 +16,6 @@ namespace UnityEngine {
 			set { localPositionField = value; }
 		}
 
-		public Quaternion localRotation {
-			get { return localRotationField; }
-			set { localRotationField = value; }
-		}
-
 		public Vector3 localScale {
 			get { return localScaleField; }
 			set { localScaleField = value; }

@@ -133,12 +133,7 @@ namespace UnityEngine.EventSystems {
 
 namespace UnityEngine.UI {
 	public abstract class Graphic : MonoBehaviour {
-		Color colorField = Color.white;
-
-		public Color color {
-			get { return colorField; }
-			set { colorField = value; }
-		}
+		public Color color { get; set; } = Color.white;
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}

@@ -1,10 +1,8 @@
-// Stand-in for Unity's Vector3 and Vector2: real vector maths, with Unity's approximate equality.
+// Stand-in for Unity's Vector3 and Vector2: real vector maths, with approximate equality.
 using System;
 
 namespace UnityEngine {
 	public struct Vector3 {
-		const float kEpsilon = 1e-5f;
-
 		public float x;
 		public float y;
 		public float z;
@@ -29,8 +27,7 @@ namespace UnityEngine {
 
 		public Vector3 normalized {
 			get {
-				float m = magnitude;
-				return m > kEpsilon ? this / m : zero;
+				return sqrMagnitude > 1e-9f ? this / magnitude : zero;
 			}
 		}
 
@@ -66,7 +63,7 @@ namespace UnityEngine {
 
 		public static Vector3 Project(Vector3 vector, Vector3 onNormal) {
 			float sqr = Dot(onNormal, onNormal);
-			if (sqr < Mathf.Epsilon) {
+			if (sqr < 1e-9f) {
 				return zero;
 			}
 			return onNormal * (Dot(vector, onNormal) / sqr);
@@ -80,7 +77,7 @@ namespace UnityEngine {
 			float curMag = current.magnitude;
 			float tarMag = target.magnitude;
 			float newMag = Mathf.MoveTowards(curMag, tarMag, maxMagnitudeDelta);
-			if (curMag < kEpsilon || tarMag < kEpsilon) {
+			if (current.sqrMagnitude < 1e-9f || target.sqrMagnitude < 1e-9f) {
 				return MoveTowards(current, target, maxMagnitudeDelta);
 			}
 			Vector3 from = current / curMag;
@@ -90,7 +87,7 @@ namespace UnityEngine {
 				return to * newMag;
 			}
 			Vector3 axis = Cross(from, to);
-			if (axis.sqrMagnitude < kEpsilon) {
+			if (axis.sqrMagnitude < 1e-9f) {
 				// Opposite directions: any perpendicular axis will do.
 				axis = Math.Abs(from.y) < 0.99f ? up : right;
 			}
@@ -100,13 +97,12 @@ namespace UnityEngine {
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
 		public static bool operator ==(Vector3 a, Vector3 b) {
-			return (a - b).sqrMagnitude < 9.99999944E-11f;
+			return (a - b).sqrMagnitude < 1e-9f;
 		}
 
 		public static bool operator !=(Vector3 a, Vector3 b) {
@@ -117,20 +113,12 @@ namespace UnityEngine {
 			return new Vector2(v.x, v.y);
 		}
 
-		public static implicit operator Vector3(Vector2 v) {
-			return new Vector3(v.x, v.y, 0f);
-		}
-
 		public override bool Equals(object other) {
 			return other is Vector3 && this == (Vector3)other;
 		}
 
 		public override int GetHashCode() {
-			return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
-		}
-
-		public override string ToString() {
-			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+			return HashCode.Combine(x, y, z);
 		}
 	}
 
@@ -167,25 +155,5 @@ namespace UnityEngine {
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-
-		public static bool operator ==(Vector2 a, Vector2 b) {
-			return (a - b).sqrMagnitude < 9.99999944E-11f;
-		}
-
-		public static bool operator !=(Vector2 a, Vector2 b) {
-			return !(a == b);
-		}
-
-		public override bool Equals(object other) {
-			return other is Vector2 && this == (Vector2)other;
-		}
-
-		public override int GetHashCode() {
-			return x.GetHashCode() ^ (y.GetHashCode() << 2);
-		}
-
-		public override string ToString() {
-			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-		}
 	}
 }
