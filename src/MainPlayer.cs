@@ -6,9 +6,9 @@ using InControl;
 /// <summary>
 /// The player. It starts the map and stands on its start row, wearing the body of the current
 /// character; touches (a tap hops forward, a swipe hops its way) and, in a run, the pad's d-pad or
-/// stick hop it one cell at a time, never into a blocked cell, and its first hop starts the run. Each new
-/// furthest row is the score. It rides logs, holds and fires weapons, times power-ups, and dies when
-/// it drowns, is carried off the strip, is hit by a car, shock or flame, or is reached by
+/// stick hop it one cell at a time, never into a blocked cell, and its first hop starts the run.
+/// Each new furthest row is the score. It rides logs, holds and fires weapons, times power-ups, and
+/// dies when it drowns, is carried off the strip, is hit by a car, shock or flame, or is reached by
 /// a zombie without a shield.
 /// </summary>
 public class MainPlayer : MonoBehaviour {
