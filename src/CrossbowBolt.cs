@@ -24,10 +24,11 @@ public class CrossbowBolt : Projectile {
 
     bool Stick()
     {
-        // Casts from half a unit behind along a 1-unit ray, catching anything within half a unit
-        // ahead.
-        RaycastHit[] hits = Physics.RaycastAll(transform.position - transform.forward*0.5f, transform.forward, 1.0f, willCollideMask);
-        // Only the first hit is used; the loop returns on its first pass.
+        // Casts from half a unit behind along a ray of at least 1 unit, catching anything within
+        // half a unit or this frame's move ahead.
+        RaycastHit[] hits = Physics.RaycastAll(transform.position - transform.forward*0.5f, transform.forward, Mathf.Max(1.0f, 0.5f + speed*Time.deltaTime), willCollideMask);
+        System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
+        // Only the nearest hit is used; the loop returns on its first pass.
         foreach (RaycastHit hit in hits)
         {
             if (hitSound != null)

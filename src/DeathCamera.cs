@@ -27,12 +27,12 @@ public class DeathCamera : MonoBehaviour {
         if(camera != null)
             camera.aspect = aspect;
         // The starting position is kept as the offset from the target.
-        offset = transform.position;
+        offset = transform.position - target.position;
 	}
 
     void Update()
     {
-        // Follows the target on x and z; y never drops below the starting height.
+        // Follows the target on x and z; y never drops below the offset's height.
         transform.position = new Vector3(target.position.x + offset.x, Mathf.Max(offset.y, target.position.y + offset.y), target.position.z + offset.z); 
     }
 

@@ -116,7 +116,7 @@ public class Enemy : MonoBehaviour {
 		}
 		health -= damage;
 		if (health <= 0) {
-			explode(force, effect, false);
+			explode(force, effect, isWeapon);
 			return true;
 		}
 		return false;
@@ -382,6 +382,7 @@ public class Enemy : MonoBehaviour {
 			}
 		}
 		isAttacking = false;
+		collider.enabled = true;
 		coolDownRemaining = 0f;
 		coolingDown = false;
 		HopOffPlayer();

@@ -11,6 +11,7 @@ public class GamePadButtonsScreen : MonoBehaviour {
         // showing anything.
         if(PlayerPrefs.HasKey("seenButtonControls")) {
             Destroy(gameObject);
+            return;
         }
 
         // On any button press, transition to buttons screen

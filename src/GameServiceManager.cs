@@ -268,8 +268,7 @@ public class GameServiceManager : MonoBehaviour
             return;
         }
 
-        // The listener is removed in the handler only when still connected. A disconnected handler
-        // returns first and leaves it attached, so the next refresh adds a second one.
+        // The handler removes the listener first, so each refresh has one.
         GooglePlayManager.instance.addEventListener("score_request_received", refreshScores);
         // This flag keeps overlapping requests out and makes ScoresAtIndex skip friends while the
         // list is being rebuilt. Every exit of refreshScores must clear it.
@@ -287,14 +286,14 @@ public class GameServiceManager : MonoBehaviour
         // no friend scores.
         ClearScores();
 
+        GooglePlayManager.instance.removeEventListener("score_request_received", refreshScores);
+
         if(!IsConnected() || UMLeaderboard == null)
         {
             refreshingScores = false;
             Debug.Log("GSM: refreshScores: UNLOCK");
             return;
         }
-
-        GooglePlayManager.instance.removeEventListener("score_request_received", refreshScores);
 
         Debug.Log("GSM: refreshScores: GetLeaderBoard");
 

@@ -28,9 +28,8 @@ public class HoveringCharacter:Character
 		
 		if (hovering) { 
 			hoverParam += Time.deltaTime;
-			// Wrapping keeps the float small over long sessions. The wrap only lines up with the
-			// sine period when hoverSpeed is 1.
-			hoverParam %= 2*Mathf.PI;
+			// Wrapping at the sine's period keeps the float small over long sessions.
+			hoverParam %= 2*Mathf.PI/hoverSpeed;
 			transform.localPosition = basePos + Vector3.up*hoverMagnitude*Mathf.Sin(hoverParam * hoverSpeed);
 		}
 	}

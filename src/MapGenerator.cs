@@ -658,7 +658,7 @@ public class MapGenerator : MonoBehaviour
                     progress++;
                     break;
                 case ZoneType.Tutorial:
-                    // The whole tutorial script, 26 slices, is queued in one call. Setting length
+                    // The whole tutorial script, 25 slices, is queued in one call. Setting length
                     // to 0 ends the zone once the queue drains.
                     for (int i = 0; i < 10; i++)
                         pendingSliceTypes.Add(SliceType.Tutorial_CenterPath);

@@ -122,6 +122,7 @@ public class Park : Slice {
 				// The fountain takes lanes 6-8 around x=7; on the other side it takes lanes 1-3
 				// around x=2.
 				fountain.transform.position += new Vector3(7,SurfaceHeight(),index);
+				fountain.transform.parent = transform;
 				walkability[6] = false;
 				walkability[7] = false;
 				walkability[8] = false;
@@ -134,6 +135,7 @@ public class Park : Slice {
 			if(hasFountain) {
 				GameObject fountain = PrefabFactory.Instance.CreateFountain();
 				fountain.transform.position += new Vector3(2,SurfaceHeight(),index);
+				fountain.transform.parent = transform;
 				walkability[1] = false;
 				walkability[2] = false;
 				walkability[3] = false;

@@ -50,7 +50,8 @@ public static class PlayScene {
 		gameCamera.transform.position = new Vector3(4.5f, 10f, -6f);
 		gameCamera.transform.rotation = Quaternion.Euler(55f, 0f, 0f);
 		GameObject deathCamera = Make("DeathCamera", null, typeof(Camera), typeof(DeathCamera));
-		deathCamera.transform.position = new Vector3(0f, 3f, -3f);
+		// Behind the player's start cell, which the camera keeps as its offset.
+		deathCamera.transform.position = new Vector3(5f, 3.5f, -3f);
 		deathCamera.GetComponent<Camera>().targetTexture = new RenderTexture(256, 256, 16);
 		deathCamera.GetComponent<DeathCamera>().target = player.transform;
 

@@ -387,9 +387,9 @@ public class Slice : MonoBehaviour {
     case FencingType.Entrance:
       if (fencePrefabs.Length >= 5) {
         for (int i = start; i < end; i++) {
-          // mask is indexed by i, which can be -1 or 10 when exterior is true, so a mask must
-          // cover that range or the index is out of bounds.
-          if (mask != null && !mask[i]) {
+          // mask is indexed from start, which is -1 when exterior is true, so it holds one entry
+          // for each fenced position.
+          if (mask != null && !mask[i - start]) {
             continue;
           }
           // With five or more prefabs the end posts use corner pieces 1 and 2, and the middle
@@ -408,7 +408,7 @@ public class Slice : MonoBehaviour {
       }
       else {
         for (int i = start; i < end; i++) {
-          if (mask != null && !mask[i]) {
+          if (mask != null && !mask[i - start]) {
             continue;
           }
           if (i != walkability.Length / 2 - 1 &&
@@ -424,7 +424,7 @@ public class Slice : MonoBehaviour {
     case FencingType.Exit:
       if (fencePrefabs.Length >= 5) {
         for (int i = start; i < end; i++) {
-          if (mask != null && !mask[i]) {
+          if (mask != null && !mask[i - start]) {
             continue;
           }
           if (i == start) {
@@ -444,7 +444,7 @@ public class Slice : MonoBehaviour {
       }
       else {
         for (int i = start; i < end; i++) {
-          if (mask != null && !mask[i]) {
+          if (mask != null && !mask[i - start]) {
             continue;
           }
           if (i != walkability.Length / 2 - 1 &&
@@ -455,12 +455,12 @@ public class Slice : MonoBehaviour {
       }
       break;
     case FencingType.Interior:
-      if (mask == null || mask[start]) {
+      if (mask == null || mask[0]) {
         if (left) {
           createFenceObstacle(start, 0, -1);
         }
       }
-      if (mask == null || mask[end-1]) {
+      if (mask == null || mask[end-1-start]) {
         if (right) {
           createFenceObstacle(end-1, 0, 1);
         }

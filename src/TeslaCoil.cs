@@ -50,8 +50,7 @@ public class TeslaCoil : MonoBehaviour {
         Mathf.Round(emitter.position.x + Random.Range(-range, range)),
         transform.position.y,
         Mathf.Round(emitter.position.z + Random.Range(-range, range)));
-      // Targets within one unit of the coil are skipped without any delay, and the loop restarts
-      // right away.
+      // Targets within one unit of the coil are skipped, and the loop restarts on the next frame.
       if ((target - transform.position).magnitude > 1) {
         // Only the first arc may fire immediately. Later arcs wait between minPeriod and maxPeriod
         // seconds.
@@ -60,6 +59,9 @@ public class TeslaCoil : MonoBehaviour {
         if (GameData.gameState != GameState.PAUSED) {
           GlowEffect.Create(target, glowTime);
           float sparkTime = sparks.Length == 0 ? 0 : sparkEffectTime / sparks.Length;
+          if (sparks.Length == 0) {
+            yield return new WaitForSeconds(glowTime);
+          }
           for (int i = 0; i < sparks.Length; ++i) {
             if (i == 0) {
               // The sparks run through the last sparkEffectTime of the glow, so the last spark
@@ -76,6 +78,8 @@ public class TeslaCoil : MonoBehaviour {
             GroundShockEffect.Create(target, shockTime);
           }
         }
+      } else {
+        yield return null;
       }
       StartCoroutine(ArcLoop(false));
     }

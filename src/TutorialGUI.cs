@@ -43,7 +43,7 @@ public class TutorialGUI : MonoBehaviour
 		
 		if (sideToSide)
 		{
-			sideToSideParam = (sideToSideParam + Time.deltaTime * sideToSideSpeed) % 360;
+			sideToSideParam = (sideToSideParam + Time.deltaTime * sideToSideSpeed) % (2*Mathf.PI);
 			// Subtracting 0.5 makes the sway uneven: it runs from -1.5 to 0.5 times
 			// sideToSideDist.
 			transform.position = basePos + Vector3.right * (Mathf.Sin(sideToSideParam) - 0.5f) * sideToSideDist;

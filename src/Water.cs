@@ -83,6 +83,8 @@ public class Water : Liquid {
 		lastSpeed = w.speed;
 		if(lastDir == w.direction)
 			numSameDir++;
+		else
+			numSameDir = 0;
 		lastDir = w.direction;
 		return w;
 	}

@@ -303,6 +303,7 @@ public class JobTests {
 		s.Click("UnpauseButton");
 		s.Wait(3.1f);
 		Assert.False(Everyplay.IsPaused());
+		Assert.Equal(Game.Player.transform.position.x, DeathCamera.Instance.transform.position.x);
 		Object.FindObjectOfType<GameController>().PlayerHasDied();
 		s.Click("ShareButton");
 		Assert.Equal(1, AndroidSocialGate.ShareCount);

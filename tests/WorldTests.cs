@@ -49,6 +49,9 @@ public class WorldTests {
 					last++;
 				}
 			}
+			foreach (Obstacle o in Object.FindObjectsOfType<Obstacle>()) {
+				Assert.NotNull(o.transform.parent);
+			}
 			Game.NoErrors();
 		}
 		string[] expected = {
