@@ -57,10 +57,10 @@ public class CrossbowBolt : Projectile {
                 // An empty holder parented to the hit object carries the bolt and is destroyed
                 // after timeToLive.
                 transform.position = hit.point;
-                GameObject o = new GameObject();
-                o.transform.parent = hit.collider.transform;
-                transform.parent = o.transform;
-                Destroy(o, timeToLive);
+                GameObject holder = new GameObject();
+                holder.transform.parent = hit.collider.transform;
+                transform.parent = holder.transform;
+                Destroy(holder, timeToLive);
             }
             return true;
         }

@@ -21,16 +21,15 @@ public class InstantWeapon : Weapon
 	/// </summary>
 	protected override bool attack(Vector3 visualOrigin, Vector3 shotOrigin, Vector3 direction)
 	{
-		float dist2;
+		float muzzleDistance;
 		// Multi-pellet shots start from the muzzle itself, so no offset is needed. Single shots
 		// measure how far the muzzle lies along the aim, so impact effects line up with the
 		// visible barrel.
 		if (concurrentShots > 1) {
 			shotOrigin = visualOrigin;
-			dist2 = 0.0f;
+			muzzleDistance = 0.0f;
 		} else {
-			Vector3 tmp = Vector3.Project(visualOrigin-shotOrigin,direction);
-			dist2 = tmp.magnitude;
+			muzzleDistance = Vector3.Project(visualOrigin-shotOrigin,direction).magnitude;
 		}
 
 		List<Enemy> killedEnemies = new List<Enemy>();
@@ -55,9 +54,9 @@ public class InstantWeapon : Weapon
 				
 				List<RaycastHit> allCollisions = new List<RaycastHit>();
 				// Only layers 9, 10 and 11 are hit-tested.
-				int layerMask = 1 << 9;
-				layerMask |= 1 << 10;
-				layerMask |= 1 << 11;
+				int layerMask = 1 << PlayScene.EnemyLayer;
+				layerMask |= 1 << PlayScene.WoodLayer;
+				layerMask |= 1 << PlayScene.MetalLayer;
 				RaycastHit[] collisions = Physics.RaycastAll(shotOrigin,shot,range,layerMask);
 				foreach (RaycastHit hit in collisions) {
 					allCollisions.Add(hit);
@@ -99,7 +98,7 @@ public class InstantWeapon : Weapon
 						if (obst!=null) {
 							if (hitObject != null) {
 								UnityEngine.Object.Instantiate(hitObject,
-								                               visualOrigin + shot*(closest.distance - dist2),
+								                               visualOrigin + shot*(closest.distance - muzzleDistance),
 								                               Quaternion.LookRotation(shot));
 							}
 							

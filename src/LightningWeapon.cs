@@ -17,13 +17,10 @@ public class LightningWeapon : Weapon
 
 	/// <summary>
 	/// Hits enemies along one ray. Each enemy hit chains delayed arcs to nearby enemies through
-	/// expand2. Six or more kills in one shot unlock SHOCKING.
+	/// arcToNearby. Six or more kills in one shot unlock SHOCKING.
 	/// </summary>
 	protected override bool attack (Vector3 visualOrigin, Vector3 shotOrigin, Vector3 direction)
 	{
-		Vector3 tmp = Vector3.Project (visualOrigin - shotOrigin, direction);
-		float dist2 = tmp.magnitude;
-		
 		int kills = 0;
 
 
@@ -36,9 +33,9 @@ public class LightningWeapon : Weapon
 			Vector3 shotTarget = visualOrigin + shot * 3.5f;//Add length of the gun;
 
 			List<RaycastHit> allCollisions = new List<RaycastHit> ();
-			int layerMask = 1 << 9;
-			layerMask |= 1 << 10;
-			layerMask |= 1 << 11;
+			int layerMask = 1 << PlayScene.EnemyLayer;
+			layerMask |= 1 << PlayScene.WoodLayer;
+			layerMask |= 1 << PlayScene.MetalLayer;
 			RaycastHit[] collisions = Physics.RaycastAll (shotOrigin, shot, range, layerMask);
 			foreach (RaycastHit hit in collisions) {
 				allCollisions.Add (hit);
@@ -68,7 +65,7 @@ public class LightningWeapon : Weapon
 					shotTarget = closest.point;
 					// killedEnemies already holds the enemy hit by the ray, so the chain can't hit
 					// it again, and later ray hits skip the enemies that an arc has hit.
-					kills += expand2 (shotTarget, killedEnemies, layerMask);
+					kills += arcToNearby (shotTarget, killedEnemies, layerMask);
 				}
 				allCollisions.Remove (closest);
 			}
@@ -82,7 +79,7 @@ public class LightningWeapon : Weapon
 		return --ammo <= 0;
 	}
 
-	private int expand(Vector3 origin, List<Enemy> hitEnemies, int layerMask)
+	private int chainArcs(Vector3 origin, List<Enemy> hitEnemies, int layerMask)
 	{
 		int kills = 0;
 		Collider[] neighbors = Physics.OverlapSphere(origin, maxArcLength, layerMask);
@@ -116,7 +113,7 @@ public class LightningWeapon : Weapon
 
 				// Depth-first chain that stops at maxArcs hit enemies. Each hop searches only
 				// within maxArcLength of the last target.
-				return kills + (hitEnemies.Count < maxArcs ? expand(closest.transform.position,hitEnemies,layerMask) : 0);
+				return kills + (hitEnemies.Count < maxArcs ? chainArcs(closest.transform.position,hitEnemies,layerMask) : 0);
 			}
 
 			availableNeighbors.Remove(closest);
@@ -125,7 +122,7 @@ public class LightningWeapon : Weapon
 		return 0;
 	}
 
-	private int expand2(Vector3 origin, List<Enemy> hitEnemies, int layerMask)
+	private int arcToNearby(Vector3 origin, List<Enemy> hitEnemies, int layerMask)
 	{
 		int kills = 0;
 		Collider[] neighbors = Physics.OverlapSphere(origin, maxArcArea, layerMask);

@@ -83,15 +83,15 @@ public class Liquid : Slice
 				df.DestroyDelegate = new FloaterDestroyDelegate(RemoveFloater);
 			}
 
-			float timeBuffer = lastFloaterLength*0.5f + df.Length()*0.5f + 1f;
+			float minGap = lastFloaterLength*0.5f + df.Length()*0.5f + 1f;
 			// Gap limits in distance units. The lower end is the half-lengths plus one unit of
-			// clearance, and the upper end is at least 4 but at most four times the buffer. Two
-			// length-1 logs give a buffer of 2 and an upper end of 4. Dividing by speed turns
-			// these into seconds.
-			float totalTime = Mathf.Min(timeBuffer*4, Mathf.Max(timeBuffer,4f));
+			// clearance, and the upper end is at least 4 but at most four times the lower end.
+			// Two length-1 logs give limits of 2 and 4. Dividing by speed turns these into
+			// seconds.
+			float maxGap = Mathf.Min(minGap*4, Mathf.Max(minGap,4f));
 
 			timeSinceLastFloater = 0;
-			timeUntilNextFloater = UnityEngine.Random.Range((timeBuffer+0.5f)/speed, totalTime/speed);
+			timeUntilNextFloater = UnityEngine.Random.Range((minGap+0.5f)/speed, maxGap/speed);
 
 			lastFloaterLength = df.Length();
 		}
@@ -105,11 +105,11 @@ public class Liquid : Slice
 	{
 		for (int i=0; i < numFloaters; i++) {
 			for (int j=0; j < floaters.Count; j++) {
-				Vector3 direction = Vector3.right;
-				if (!this.direction) {
-					direction = Vector3.left;
+				Vector3 flow = Vector3.right;
+				if (!direction) {
+					flow = Vector3.left;
 				}
-				floaters[j].transform.position += direction*speed*timeUntilNextFloater;
+				floaters[j].transform.position += flow*speed*timeUntilNextFloater;
 			}
 			
 			int newFloaterLength = UnityEngine.Random.Range(1,4);
@@ -133,10 +133,10 @@ public class Liquid : Slice
 				df.DestroyDelegate = new FloaterDestroyDelegate(RemoveFloater);
 			}
 			
-			float timeBuffer = lastFloaterLength*0.5f + df.Length()*0.5f + 1f;
-			float totalTime = Mathf.Min(timeBuffer*4, Mathf.Max(timeBuffer,4f));
+			float minGap = lastFloaterLength*0.5f + df.Length()*0.5f + 1f;
+			float maxGap = Mathf.Min(minGap*4, Mathf.Max(minGap,4f));
 			
-			timeUntilNextFloater = UnityEngine.Random.Range((timeBuffer+0.5f)/speed, totalTime/speed);
+			timeUntilNextFloater = UnityEngine.Random.Range((minGap+0.5f)/speed, maxGap/speed);
 			
 			lastFloaterLength = df.Length();
 

@@ -3,10 +3,9 @@ using UnityEngine;
 public class Magnet : MonoBehaviour 
 {
 	/// <summary>
-	/// Hides MonoBehaviour.enabled. This flag only gates OnTriggerEnter, and the collider is
-	/// switched along with it.
+	/// Gates OnTriggerEnter; the collider is switched along with it.
 	/// </summary>
-	private bool enabled;
+	private bool isEnabled;
 
 	private float minAttractSpeed = 1.0f;
 	private float maxAttractSpeed = 10.0f;
@@ -18,26 +17,26 @@ public class Magnet : MonoBehaviour
 	}
 
 	public bool IsEnabled() {
-		return enabled;
+		return isEnabled;
 	}
 	
 	public void Enable() 
 	{
-		enabled = true;
+		isEnabled = true;
 		
 		collider.enabled = true;
 	}
 	
 	public void Disable()
 	{
-		enabled = false;
+		isEnabled = false;
 		collider.enabled = false;
 	}
 
 	void OnTriggerEnter(Collider other)
 	{
 		Debug.Log ("enter");
-		if (!enabled) { return; }
+		if (!isEnabled) { return; }
 
 		Pickup pickup = other.gameObject.GetComponent<Pickup>();
 		if (pickup != null) {

@@ -39,10 +39,8 @@ public class MeleeWeapon : Weapon {
 			// Create a list of hits
 			RaycastHit[] hits;
 			List<RaycastHit> hitList = new List<RaycastHit>();
-			// Despite the name, the mask selects only layer 9, so the sweep can only hit colliders
-			// on that layer.
-			int everythingButPlayerMask = 1 << 9;
-			hits = Physics.SphereCastAll(shotOrigin, radius, direction, range, everythingButPlayerMask);
+			int enemyMask = 1 << PlayScene.EnemyLayer;
+			hits = Physics.SphereCastAll(shotOrigin, radius, direction, range, enemyMask);
 
 			foreach(RaycastHit hit in hits) {
 				hitList.Add(hit);

@@ -51,22 +51,22 @@ public class Pickup : MonoBehaviour {
 
 	public static Pickup CreatePistol()
 	{
-		GameObject original = PrefabFactory.Instance.CreateWeaponPickup((int)WeaponType.Pistol);
-		Pickup pickup = original.GetComponent<Pickup>();
+		GameObject pickupGO = PrefabFactory.Instance.CreateWeaponPickup((int)WeaponType.Pistol);
+		Pickup pickup = pickupGO.GetComponent<Pickup>();
 		return pickup;
 	}
 
 	public static Pickup CreatePistolOrShotgun()
 	{
-		GameObject original = PrefabFactory.Instance.CreateWeaponPickup((int)(Random.Range(0,2) == 0 ? WeaponType.Pistol : WeaponType.Shotgun));
-		Pickup pickup = original.GetComponent<Pickup>();
+		GameObject pickupGO = PrefabFactory.Instance.CreateWeaponPickup((int)(Random.Range(0,2) == 0 ? WeaponType.Pistol : WeaponType.Shotgun));
+		Pickup pickup = pickupGO.GetComponent<Pickup>();
 		return pickup;
 	}
 
 	public static Pickup CreateRPG()
 	{
-		GameObject original = PrefabFactory.Instance.CreateWeaponPickup((int)WeaponType.RPG);
-		Pickup pickup = original.GetComponent<Pickup>();
+		GameObject pickupGO = PrefabFactory.Instance.CreateWeaponPickup((int)WeaponType.RPG);
+		Pickup pickup = pickupGO.GetComponent<Pickup>();
 		Weapon weapon = pickup.GetComponent<Weapon>();
 		// An RPG pickup always holds exactly one shot, whatever the prefab set.
 		weapon.ammo = 1;
@@ -75,34 +75,34 @@ public class Pickup : MonoBehaviour {
 
 	public static Pickup CreateWeapon()
 	{
-		GameObject original = PrefabFactory.Instance.CreateWeaponPickup_Random();
-		Pickup pickup = original.GetComponent<Pickup>();
+		GameObject pickupGO = PrefabFactory.Instance.CreateWeaponPickup_Random();
+		Pickup pickup = pickupGO.GetComponent<Pickup>();
 		return pickup;
 	}
 
 	public static Pickup CreateCoin()
 	{
-		GameObject original = PrefabFactory.Instance.CreatePickup((int)PickupType.Coin);
-		Pickup pickup = original.GetComponent<Pickup>();
+		GameObject pickupGO = PrefabFactory.Instance.CreatePickup((int)PickupType.Coin);
+		Pickup pickup = pickupGO.GetComponent<Pickup>();
 		return pickup;
 	}
 
 	public static Pickup CreateRandom()
 	{
-		GameObject original;
+		GameObject pickupGO;
 		// Out of 5 outcomes: 1 weapon, 1 random non-coin pickup, 3 coins, so coins come 60% of the
 		// time.
 		switch(Random.Range(0, 5)) {
 		case 0:
 			return CreateWeapon();
 		case 1:
-			original = PrefabFactory.Instance.CreatePickup_Random_NoCoin();
+			pickupGO = PrefabFactory.Instance.CreatePickup_Random_NoCoin();
 			break;
 		default:
 			return CreateCoin();
 		}
 
-		Pickup pickup = original.GetComponent<Pickup>();
+		Pickup pickup = pickupGO.GetComponent<Pickup>();
 		return pickup;
 	}
 

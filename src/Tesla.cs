@@ -220,19 +220,18 @@ public class Tesla : Slice {
     sliceObject.makeInterior(Random.Range(minObstacles, maxObstacles + 1), true, true);
     
     if (withModel) {
-      int period;
-      // The period argument is passed as concurrentArcs, so deeper rows spark more: 10, then 20,
-      // then 50 arcs.
+      int arcCount;
+      // Deeper rows spark more: 10, then 20, then 50 concurrent arcs.
       if (index < 50) {
-        period = 10;
+        arcCount = 10;
       }
       else if (index < 150) {
-        period = 20;
+        arcCount = 20;
       }
       else {
-        period = 50;
+        arcCount = 50;
       }
-      TeslaCoil coil = TeslaCoil.Create(4f, 3f, 5f, period);
+      TeslaCoil coil = TeslaCoil.Create(4f, 3f, 5f, arcCount);
       coil.transform.position += new Vector3(sliceObject.walkability.Length / 2 - 1,
                                              sliceObject.SurfaceHeight(), sliceObject.index);
       coil.transform.parent = sliceObject.transform;

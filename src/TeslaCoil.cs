@@ -19,8 +19,8 @@ public class TeslaCoil : MonoBehaviour {
   private bool keepArcing = true;
   
   public static TeslaCoil Create(float range, float minPeriod, float maxPeriod, int concurrentArcs) {
-    GameObject prefab = PrefabFactory.Instance.CreateTeslaCoil();
-    TeslaCoil instance = prefab.GetComponent<TeslaCoil>();
+    GameObject coilGO = PrefabFactory.Instance.CreateTeslaCoil();
+    TeslaCoil instance = coilGO.GetComponent<TeslaCoil>();
     instance.range = range;
     instance.minPeriod = minPeriod;
     instance.maxPeriod = maxPeriod;

@@ -67,26 +67,26 @@ public class Weapon : MonoBehaviour {
 	/// when there is one, but the hit origin is always the player position plus the offset.
 	/// </summary>
 	public bool Attack(Vector3 offset, Vector3 direction) {
-		bool hitZombie = false;
+		bool spent = false;
 		if(triggerDown == false)
-			return hitZombie;
-		Vector3 origin, shotOrigin;
+			return spent;
+		Vector3 visualOrigin, shotOrigin;
 		if(playerWeaponModel != null && playerWeaponModel.muzzleTransform != null) {
-			origin = playerWeaponModel.muzzleTransform.position;
+			visualOrigin = playerWeaponModel.muzzleTransform.position;
 			shotOrigin = MainPlayer.Instance.transform.position + offset;
 		}
 		else
-			origin = shotOrigin = MainPlayer.Instance.transform.position + offset;
+			visualOrigin = shotOrigin = MainPlayer.Instance.transform.position + offset;
 		if(timeSinceAttack >= period) {
-			hitZombie = attack(origin, shotOrigin, direction);
+			spent = attack(visualOrigin, shotOrigin, direction);
 			timeSinceAttack = 0.0f;
 		}
-		return hitZombie;
+		return spent;
 	}
 
 	/// <summary>
-	/// Subclasses override this to do the real hit test; the return value tells whether a zombie
-	/// was hit.
+	/// Subclasses override this to do the real hit test; the return value tells whether the
+	/// ammo is spent.
 	/// </summary>
 	protected virtual bool attack(Vector3 visualOrigin, Vector3 shotOrigin, Vector3 direction) {
 		Debug.Log("Base attack");

@@ -13,7 +13,7 @@ public class ZombieShockEffect : MonoBehaviour {
 
 	private float nextFlicker;
 
-	private float particleTime;
+	private float particleStopTime;
 
 	/// <summary>
 	/// Particles stop after effectTime. The object is destroyed 2 seconds later so the particles
@@ -24,7 +24,7 @@ public class ZombieShockEffect : MonoBehaviour {
 		ZombieShockEffect e = g.GetComponent<ZombieShockEffect>();
 		e.transform.position = transform.position + Vector3.up * 0.5f;
 		e.transform.rotation = transform.rotation;
-		e.particleTime = Time.time + e.effectTime;
+		e.particleStopTime = Time.time + e.effectTime;
 		e.StartEffect();
 		Destroy(e.gameObject, e.effectTime + 2.0f);
 		return e;
@@ -45,7 +45,7 @@ public class ZombieShockEffect : MonoBehaviour {
 	}
 
 	private void Update() {
-		if(Time.time > particleTime) {
+		if(Time.time > particleStopTime) {
 			if(smokeParticles != null)
 				smokeParticles.Stop();
 			if(ashParticles != null)
@@ -57,10 +57,10 @@ public class ZombieShockEffect : MonoBehaviour {
 			}
 			if(skeleton != null)
 				skeleton.SetActive(false);
-			// Clearing these stops the flicker. particleTime is pushed 60 seconds ahead so this
+			// Clearing these stops the flicker. particleStopTime is pushed 60 seconds ahead so this
 			// block does not run again before the destroy.
 			body = skeleton = null;
-			particleTime = Time.time + 60.0f;
+			particleStopTime = Time.time + 60.0f;
 		}
 		if(Time.time > nextFlicker) {
 			toggleSkeleton();
