@@ -9,10 +9,10 @@ public class DogWalker : Character {
     /// </summary>
     public override void Die (DeathState deathType)
     {
-        LineRenderer l = GetComponent<LineRenderer>();
-        if(l != null)
+        LineRenderer lead = GetComponent<LineRenderer>();
+        if(lead != null)
         {
-            l.renderer.enabled = false;
+            lead.renderer.enabled = false;
         }
         dog.Unleash();
         base.Die(deathType);

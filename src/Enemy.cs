@@ -126,20 +126,19 @@ public class Enemy : MonoBehaviour {
 	/// Attaches the bolt to the nearest gib by centre of mass, pulled 80% of the way toward it and
 	/// tilted slightly at random.
 	/// </summary>
-	public void Stick(CrossbowBolt c) {
-		Gibs g = null;
-		foreach (Gibs gg in GetComponentsInChildren<Gibs>()) {
-			if (g == null || (c.transform.position - gg.rigidbody.worldCenterOfMass).sqrMagnitude < (c.transform.position - g.rigidbody.worldCenterOfMass).sqrMagnitude) {
-				g = gg;
+	public void Stick(CrossbowBolt bolt) {
+		Gibs nearest = null;
+		foreach (Gibs gib in GetComponentsInChildren<Gibs>()) {
+			if (nearest == null || (bolt.transform.position - gib.rigidbody.worldCenterOfMass).sqrMagnitude < (bolt.transform.position - nearest.rigidbody.worldCenterOfMass).sqrMagnitude) {
+				nearest = gib;
 			}
 		}
 		
-		if (g != null) {
+		if (nearest != null) {
 			
-			Quaternion origR = c.transform.rotation;
-			c.transform.rotation = Quaternion.Euler(0f, Random.Range(-5f, 5f), 0f) * Quaternion.Slerp(origR, Quaternion.LookRotation(c.transform.position - g.rigidbody.worldCenterOfMass), Random.Range(0.1f, 0.4f));
-			c.transform.position = Vector3.Lerp(g.rigidbody.worldCenterOfMass, c.transform.position, 0.2f);
-			c.transform.SetParent(g.transform, true);
+			bolt.transform.rotation = Quaternion.Euler(0f, Random.Range(-5f, 5f), 0f) * Quaternion.Slerp(bolt.transform.rotation, Quaternion.LookRotation(bolt.transform.position - nearest.rigidbody.worldCenterOfMass), Random.Range(0.1f, 0.4f));
+			bolt.transform.position = Vector3.Lerp(nearest.rigidbody.worldCenterOfMass, bolt.transform.position, 0.2f);
+			bolt.transform.SetParent(nearest.transform, true);
 			
 		}
 	}
@@ -405,8 +404,7 @@ public class Enemy : MonoBehaviour {
 			nextClaim = -1;
 		}
 		
-		Slice playerSlice = player.curSlice();
-		Slice playerSlice2;
+		Slice landingSlice;
 		// x is truncated but z is rounded, because rows are at integer z and x may be off-grid on
 		// a log.
 		Vector3 playerPos = new Vector3((int)player.GroundPosition().x, groundPosition.y, (int)Mathf.Round(player.GroundPosition().z));
@@ -435,10 +433,10 @@ public class Enemy : MonoBehaviour {
 				turnDir = Vector3.left;
 				break;
 			}
-			playerSlice2 = MapGenerator.Instance.SliceAt(target.z);
-			if (playerSlice2.Claim((int)target.x)) {
+			landingSlice = MapGenerator.Instance.SliceAt(target.z);
+			if (landingSlice.Claim((int)target.x)) {
 				nextClaim = (int)target.x;
-				targetSlice = playerSlice2;
+				targetSlice = landingSlice;
 				groundTarget = target;
 				turnDirection = turnDir;
 				isTurning = true;
@@ -449,10 +447,10 @@ public class Enemy : MonoBehaviour {
 			}
 		}
 		target = playerPos + Vector3.forward;
-		playerSlice2 = MapGenerator.Instance.SliceAt(target.z);
-		if (playerSlice2.Claim((int)target.x)) {
+		landingSlice = MapGenerator.Instance.SliceAt(target.z);
+		if (landingSlice.Claim((int)target.x)) {
 			nextClaim = (int)target.x;
-			targetSlice = playerSlice2;
+			targetSlice = landingSlice;
 			groundTarget = target;
 			turnDirection = Vector3.forward;
 			isTurning = true;
@@ -571,13 +569,13 @@ public class Enemy : MonoBehaviour {
 		// and its failures are cleared.
 		Vector3 target = groundPosition + direction;
 		
-		Slice targetSlice = MapGenerator.Instance.SliceAt(target.z);
-		if (targetSlice != null) {
+		Slice sliceAtTarget = MapGenerator.Instance.SliceAt(target.z);
+		if (sliceAtTarget != null) {
 			
-			Water water = targetSlice.GetComponent<Water>();
+			Water water = sliceAtTarget.GetComponent<Water>();
 			if (water != null) {
 				// Water targets are not claimed here; the log cell is claimed when the hop begins.
-				this.targetSlice = water;
+				targetSlice = water;
 				groundTarget = new Vector3(target.x, target.y, (int)Mathf.Round(target.z));
 				jumpToLog = true;
 				failedDirections.Clear();
@@ -587,17 +585,17 @@ public class Enemy : MonoBehaviour {
 			else if (curFloater != null) {
 				jumpOffLog = true;
 				failedDirections.Clear();
-				this.targetSlice = targetSlice;
+				targetSlice = sliceAtTarget;
 				groundTarget = new Vector3((int)Mathf.Round(target.x), target.y, (int)Mathf.Round(target.z));
 				turnDirection = Vector3.back;
 				isTurning = true;
 			}
 			else {
-				if (targetSlice.Claim((int)Mathf.Round(target.x))) {
+				if (sliceAtTarget.Claim((int)Mathf.Round(target.x))) {
 					failedDirections.Clear();
 					nextClaim = (int)Mathf.Round(target.x);
-					target.y = targetSlice.SurfaceHeight();
-					this.targetSlice = targetSlice;
+					target.y = sliceAtTarget.SurfaceHeight();
+					targetSlice = sliceAtTarget;
 						groundTarget = new Vector3((int)Mathf.Round(target.x), target.y, (int)Mathf.Round(target.z));
 						if (direction != turnDirection) {
 							turnDirection = direction;

@@ -7,9 +7,9 @@ public class Log : Floater
 	{
 		GameObject logGO;
 		// Length is clamped to 1-3, and each length has its own prefab.
-		int L = Mathf.Max(Mathf.Min(length,3),1);
+		int clampedLength = Mathf.Max(Mathf.Min(length,3),1);
 
-		switch(L) {
+		switch(clampedLength) {
 		case 1:
 			logGO = PrefabFactory.Instance.CreateLog(0);
 			break;
@@ -25,7 +25,7 @@ public class Log : Floater
 
 		log.nextFloater = nextFloater;
 		log.speed = speed;
-		log.length = L;
+		log.length = clampedLength;
 		log.downSpeed = 2f;
 		log.upSpeed = 1f;
 		// A random 0° or 180° turn adds visual variety.

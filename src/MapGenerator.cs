@@ -105,8 +105,7 @@ public class MapGenerator : MonoBehaviour
 		int cov = -8;
 		for (int i = 0; i < slices.Length; i++)
 		{
-			Slice slice = makeNextSlice(cov++, i);
-			slices[i] = slice;
+			slices[i] = makeNextSlice(cov++, i);
 		}
 		// Array position 8 holds the slice built with coverage 0, the start position; e.g.
 		// position 0 is -8, so position 8 is 0.
@@ -432,11 +431,11 @@ public class MapGenerator : MonoBehaviour
                         // Run length is weighted 1 to 8 out of a total of 76; e.g. 2 slices has a
                         // 20/76 chance, about 26%. The loop cuts the run short if the zone's
                         // length runs out.
-                        int num = Probability.GetWeightedChoice(new int[] { 1, 2, 3, 4, 5, 6, 7, 8 },
+                        int runLength = Probability.GetWeightedChoice(new int[] { 1, 2, 3, 4, 5, 6, 7, 8 },
                             new int[] { 14, 20, 18, 12, 6, 2, 1, 1 });
                         // Resets the direction streak so each stream run starts fresh.
                         Water.numSameDir = 0;
-                        for (int i = 0; i < num && length > 0; i++)
+                        for (int i = 0; i < runLength && length > 0; i++)
                         {
                             pendingSliceTypes.Add(SliceType.Woods_Stream);
                             length--;
@@ -496,13 +495,13 @@ public class MapGenerator : MonoBehaviour
                         }
                         else
                         {
-                            int num = UnityEngine.Random.Range(0, 3);
-                            if (num == 0)
+                            int pick = UnityEngine.Random.Range(0, 3);
+                            if (pick == 0)
                             {
                                 pendingSliceTypes.Add(SliceType.Town_StreetLights);
                                 lastChosenSliceType = SliceType.Town_StreetLights;
                             }
-                            else if (num == 1)
+                            else if (pick == 1)
                             {
                                 pendingSliceTypes.Add(SliceType.Town_Poles);
                                 lastChosenSliceType = SliceType.Town_Poles;
@@ -520,8 +519,8 @@ public class MapGenerator : MonoBehaviour
                     {
                         // A road run is 2 or 3 slices. Each slice is parked 1/4, emergency 1/4 or
                         // regular 1/2, and the run is capped by the remaining length.
-                        int num = UnityEngine.Random.Range(2, 4);
-                        for (int i = 0; i < num && length > 0; i++)
+                        int runLength = UnityEngine.Random.Range(2, 4);
+                        for (int i = 0; i < runLength && length > 0; i++)
                         {
                             int k = UnityEngine.Random.Range(0, 4);
                             if (k == 0)

@@ -341,12 +341,11 @@ public class Town : Slice
 		town.transform.position += Vector3.forward * index;
 		town.Color();
 		
-		bool side = stationSide;
 		int sideWidth = Random.Range(1, 3);
 		
 		List<GameServiceManager.TopScore> topScores = GameServiceManager.Instance.ScoresAtIndex(index);
 		
-		if (!side)
+		if (!stationSide)
 		{
 			GameObject porch = PrefabFactory.Instance.CreateGasStation(0);
 			porch.transform.position += new Vector3(sideWidth, town.SurfaceHeight(), index);
@@ -385,10 +384,10 @@ public class Town : Slice
 			
 			if (topScores.Count == 0)
 			{
-				GameObject fire2 = PrefabFactory.Instance.CreateFlameEmitter();
-				fire2.transform.position += new Vector3(10 - sideWidth, town.SurfaceHeight(), index);
-				fire2.transform.parent = town.transform;
-				FlameEmitter f = fire2.GetComponent<FlameEmitter>();
+				GameObject fire = PrefabFactory.Instance.CreateFlameEmitter();
+				fire.transform.position += new Vector3(10 - sideWidth, town.SurfaceHeight(), index);
+				fire.transform.parent = town.transform;
+				FlameEmitter f = fire.GetComponent<FlameEmitter>();
 				f.StartEmitting(-3);
 			}
 		}

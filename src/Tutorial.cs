@@ -71,15 +71,15 @@ public class Tutorial : Slice
 			tut.traversability[centerPathX] = true;
 		}
 		
-		// Random.Range(10, 11) with int bounds always returns 10.
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		// minObstacles equals maxObstacles, so this always makes 10 obstacles.
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;
 	}
 	
 	/// <summary>
-	/// Fences every column except 4, with a gas station trigger placed in that gap.
+	/// Fences every column except 4, with the clear trigger placed in that gap.
 	/// </summary>
 	public static Slice CreateSecondPathExit(int index)
 	{
@@ -92,13 +92,13 @@ public class Tutorial : Slice
 			tut.createFenceObstacle(i, 0, 0);
 		tut.createFenceObstacle(3, 1, 0);
 		tut.createFenceObstacle(5, 4, 0);
-		tut.traversability[4] = true;
+		tut.traversability[secondPathX] = true;
 		for (int i=5; i<tut.walkability.Length; ++i)
 			tut.createFenceObstacle(i, 0, 0);
 		
-		GameObject gasStation = GameObject.Instantiate(tut.triggers[5]) as GameObject;
-		gasStation.transform.position = new Vector3(4, tut.SurfaceHeight(), index);
-		gasStation.transform.parent = tut.transform;
+		GameObject clearTrigger = GameObject.Instantiate(tut.triggers[5]) as GameObject;
+		clearTrigger.transform.position = new Vector3(secondPathX, tut.SurfaceHeight(), index);
+		clearTrigger.transform.parent = tut.transform;
 	
 		tut.makeExterior(false, true, true);
 		return tut;
@@ -113,9 +113,9 @@ public class Tutorial : Slice
 		tut.Color();
 		tut.createFenceObstacle(3, 0, 1);
 		tut.createFenceObstacle(5, 0, 1);
-		tut.traversability[4] = true;
+		tut.traversability[secondPathX] = true;
 		
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;
@@ -134,9 +134,9 @@ public class Tutorial : Slice
 			tut.createFenceObstacle(i, 0, 0);
 		tut.createFenceObstacle(3, 2, 0);
 		tut.createFenceObstacle(5, 0, 1);
-		tut.traversability[4] = true;
+		tut.traversability[secondPathX] = true;
 		
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;
@@ -157,9 +157,9 @@ public class Tutorial : Slice
 		tut.createFenceObstacle(3, 0, 1);
 		tut.createFenceObstacle(5, 0, 1);
 		tut.traversability[centerPathX+2] = true;
-		tut.traversability[4] = true;
+		tut.traversability[secondPathX] = true;
 		
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;
@@ -180,7 +180,7 @@ public class Tutorial : Slice
 		tut.createFenceObstacle(4, 0, 1);
 		tut.traversability[centerPathX] = true;
 		
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;
@@ -196,14 +196,14 @@ public class Tutorial : Slice
 		tut.createFenceObstacle(4, 0, 1);
 		tut.createFenceObstacle(8, 0, 1);
 		// Opens columns 5 to 7 so the player can move from the center path over to the first path.
-		for (int i = centerPathX; i <= 7; ++i)
+		for (int i = centerPathX; i <= firstPathX; ++i)
 			tut.traversability[i] = true;
 		
 		GameObject sign = GameObject.Instantiate(tut.triggers[1]) as GameObject;
-		sign.transform.position = new Vector3(5, tut.SurfaceHeight(), index);
+		sign.transform.position = new Vector3(centerPathX, tut.SurfaceHeight(), index);
 		sign.transform.parent = tut.transform;
 		
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;
@@ -232,7 +232,7 @@ public class Tutorial : Slice
 		sign.transform.position = new Vector3(firstPathX, tut.SurfaceHeight(), index);
 		sign.transform.parent = tut.transform;
 		
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;
@@ -267,7 +267,7 @@ public class Tutorial : Slice
 		sign.transform.position = new Vector3(firstPathX, tut.SurfaceHeight(), index);
 		sign.transform.parent = tut.transform;
 		
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;
@@ -288,7 +288,7 @@ public class Tutorial : Slice
 		tut.AddRPG(centerPathX);
 		
 		GameObject sign = GameObject.Instantiate(tut.triggers[4]) as GameObject;
-		sign.transform.position = new Vector3(5, tut.SurfaceHeight(), index);
+		sign.transform.position = new Vector3(centerPathX, tut.SurfaceHeight(), index);
 		sign.transform.parent = tut.transform;
 		
 		tut.createSpecialObstacle(secondPathX-1, 2, 0, false);
@@ -301,7 +301,7 @@ public class Tutorial : Slice
 		sign.transform.position = new Vector3(firstPathX, tut.SurfaceHeight(), index);
 		sign.transform.parent = tut.transform;
 		
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;
@@ -324,7 +324,7 @@ public class Tutorial : Slice
 		
 		tut.createSpecialObstacle(secondPathX-2, 3, 0, false);
 		
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;
@@ -341,7 +341,7 @@ public class Tutorial : Slice
 		tut.createFenceObstacle(firstPathX+1, 0, 1);
 		tut.traversability[firstPathX] = true;
 		
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;
@@ -364,7 +364,7 @@ public class Tutorial : Slice
 		
 		tut.traversability[firstPathX] = true;
 		
-		tut.makeInterior(Random.Range(10, 11), false, false);
+		tut.makeInterior(Random.Range(minObstacles, maxObstacles + 1), false, false);
 		
 		tut.makeExterior(false, true, true);
 		return tut;

@@ -55,7 +55,7 @@ public class Water : Liquid {
 					w.speed = lastSpeed - minSpeedDiff;
 			}
 		}
-		w.transform.position += Vector3.forward * (float)index;
+		w.transform.position += Vector3.forward * index;
 		// Boundary cases
 		if(w.direction == true) {
 			bool foundFirstTrue = false;

@@ -13,7 +13,7 @@ public class Woods : Slice {
 		GameObject w = PrefabFactory.Instance.CreateSlice((int)SliceType.WOODS);
 		Woods woods = w.GetComponent<Woods>();
 		woods.index = index;
-		woods.transform.position += Vector3.forward * (float)index;
+		woods.transform.position += Vector3.forward * index;
 		woods.Color();
 		woods.SetTraversability(previousTraversability);
 		if(index != 0) {
@@ -44,7 +44,7 @@ public class Woods : Slice {
 		GameObject w = PrefabFactory.Instance.CreateSlice((int)SliceType.CAMP);
 		Woods woods = w.GetComponent<Woods>();
 		woods.index = index;
-		woods.transform.position += Vector3.forward * (float)index;
+		woods.transform.position += Vector3.forward * index;
 		woods.Color();
 		woods.SetTraversability(previousTraversability);
 		if(index != 0) {

@@ -30,7 +30,7 @@ public class Zombie : Enemy {
 	public static Zombie Create(Slice slice, int x, MainPlayer player = null) {
 		GameObject z = PrefabFactory.Instance.CreateZombie();
 		Zombie zombie = z.GetComponent<Zombie>();
-		zombie.transform.position = new Vector3((float)x, slice.SurfaceHeight(), (float)slice.Index());
+		zombie.transform.position = new Vector3(x, slice.SurfaceHeight(), slice.Index());
 		zombie.groundPosition = zombie.transform.position;
 		zombie.groundTarget = zombie.groundPosition;
 		zombie.slice = slice;
@@ -48,7 +48,7 @@ public class Zombie : Enemy {
 	public static Zombie CreateScoreZombie(Slice slice, int x, GameServiceManager.TopScore ts) {
 		GameObject z = PrefabFactory.Instance.CreateZombie();
 		Zombie zombie = z.GetComponent<Zombie>();
-		zombie.transform.position = new Vector3((float)x, slice.SurfaceHeight(), (float)slice.Index());
+		zombie.transform.position = new Vector3(x, slice.SurfaceHeight(), slice.Index());
 		zombie.groundPosition = zombie.transform.position;
 		zombie.groundTarget = zombie.groundPosition;
 		zombie.slice = slice;
