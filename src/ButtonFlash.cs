@@ -8,7 +8,7 @@ public class ButtonFlash : MonoBehaviour
 	private Image image;
 	private float changeTime;
 	private bool isFlashing = true;
-	private bool isColor1;
+	private bool showingOriginalColor;
 	public float flashOn = 0.16f;
 	public float flashOff = 0.3f;
 
@@ -34,19 +34,19 @@ public class ButtonFlash : MonoBehaviour
 		if (!isFlashing)
 			return;
 
-		// isColor1 means the original colour is showing. It holds for flashOff, e.g. 0.3 s, and
-		// flashColor holds for flashOn, e.g. 0.16 s.
-		if ((isColor1 && ((Time.time - changeTime) >= flashOff)) || (!isColor1 && ((Time.time - changeTime) >= flashOn)))
+		// The original colour holds for flashOff, e.g. 0.3 s, and flashColor holds for flashOn,
+		// e.g. 0.16 s.
+		if ((showingOriginalColor && ((Time.time - changeTime) >= flashOff)) || (!showingOriginalColor && ((Time.time - changeTime) >= flashOn)))
 		{
-			if (isColor1)
+			if (showingOriginalColor)
 			{
 				image.color = flashColor;
-				isColor1 = false;
+				showingOriginalColor = false;
 			}
 			else
 			{
 				image.color = originalColor;
-				isColor1 = true;
+				showingOriginalColor = true;
 			}
 			changeTime = Time.time;
 		}
@@ -55,7 +55,7 @@ public class ButtonFlash : MonoBehaviour
 	void OnEnable ()
 	{
 		// Each enable starts on the original colour with a fresh timer.
-		isColor1 = true;
+		showingOriginalColor = true;
 		changeTime = Time.time;
 	}
 }

@@ -6,7 +6,7 @@ public class ControlButton : MonoBehaviour {
     public GameController gameController;
     public Sprite touchSprite;
     public Sprite padSprite;
-    public GameObject obj;
+    public GameObject gamePadButtonsObj;
 
     bool isTouch = true;
 
@@ -33,7 +33,7 @@ public class ControlButton : MonoBehaviour {
     }
 
     /// <summary>
-    /// Touch mode opens the controls menu; pad mode just activates obj.
+    /// Touch mode opens the controls menu; pad mode just activates gamePadButtonsObj.
     /// </summary>
     public void OnClick()
     {
@@ -43,7 +43,7 @@ public class ControlButton : MonoBehaviour {
         }
         else
         {
-            obj.SetActive(true);
+            gamePadButtonsObj.SetActive(true);
         }
     }
 }

@@ -39,7 +39,7 @@ public static class PlayMenus {
 		controlButton.gameController = gc;
 		controlButton.touchSprite = new Sprite();
 		controlButton.padSprite = new Sprite();
-		controlButton.obj = padButtons;
+		controlButton.gamePadButtonsObj = padButtons;
 		controlButton.GetComponent<Button>().onClick.AddListener(controlButton.OnClick);
 
 		gc.initialBackground = ui("InitialBackground", canvas, new Vector2(540f, 960f), new Vector2(1080f, 1920f), typeof(Image));

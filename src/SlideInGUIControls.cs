@@ -9,7 +9,7 @@ public class SlideInGUIControls : SlideInGUIItem {
 	/// </summary>
 	public override void SlideIn() {
 		if(!baseSet) {
-			basePos = new Vector3(ControlsEditor.width, ControlsEditor.height,
+			basePos = new Vector3(ControlsEditor.posX, ControlsEditor.posY,
 			                      transform.position.z);
 			baseScale = transform.localScale;
 			baseSet = true;

@@ -72,8 +72,8 @@ public class MenuTests {
 		Assert.Equal(1, ControlsEditor.isOnLeft);
 		Game.Start(prefs: prefs).Wait(0.1f);
 		Assert.Equal(scale, ControlsEditor.scale);
-		Assert.Equal(200f - 88f, ControlsEditor.width, 1);
-		Assert.Equal(300f - 88f, ControlsEditor.height, 1);
+		Assert.Equal(200f - 88f, ControlsEditor.posX, 1);
+		Assert.Equal(300f - 88f, ControlsEditor.posY, 1);
 		System.IO.File.Delete(prefs);
 	}
 
