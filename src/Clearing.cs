@@ -13,7 +13,7 @@ public class Clearing : Slice {
 		GameObject obj = PrefabFactory.Instance.CreateSlice(PrefabList.CLEARING);
 		Clearing clearing = obj.GetComponent<Clearing>();
 		clearing.index = index;
-		clearing.transform.position += Vector3.forward * (float)index;
+		clearing.transform.position += Vector3.forward * index;
 		clearing.Color();
 		clearing.SetTraversability(previousTraversability);
 		if(index != 0) {

@@ -306,7 +306,7 @@ public static class PlayPrefabs {
 	/// model the player holds.
 	/// </summary>
 	private static T weaponPickup<T>(string name, WeaponType type, float period, float ammo) where T : Weapon {
-		GameObject o = pickup(name + "Pickup", PickupType.Weapon, 0f, (UpgradeItemType)(int)type, 2f);
+		GameObject o = pickup(name + "Pickup", PickupType.Weapon, 0f, (UpgradeItemType)type, 2f);
 		T w = o.AddComponent<T>();
 		w.weaponType = type;
 		w.period = period;
